@@ -1,0 +1,10 @@
+namespace RosterArchive
+{
+    /// <summary>
+    /// Shared holder for the payload format version number; only one version value is defined.
+    /// </summary>
+    public static class PayloadVersion
+    {
+        public static int Version3 = 3;
+    }
+}

@@ -1,0 +1,9 @@
+using System.Xml;
+
+namespace DormeVik.Roster.Import
+{
+    public interface ISchemaHolder
+    {
+        XmlDocument GetSchemaXmlDocument();
+    }
+}

@@ -1,0 +1,14 @@
+namespace  DormeVik.Roster.Import
+{
+	/// <summary>
+	/// Has no members beyond an empty constructor.
+	/// </summary>
+	public class RosterImporterConfigControl
+	{
+		public RosterImporterConfigControl ()
+		{
+		}
+		
+		
+	}
+}

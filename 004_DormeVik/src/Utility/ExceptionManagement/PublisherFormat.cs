@@ -1,0 +1,24 @@
+using System;
+using System.Net.NetworkInformation;
+using dormevik.org.Cas;
+using DormeVik.Connectors.Hosted.Models;
+using DormeVik.Model.Data;
+
+namespace DormeVik.Utility.ExceptionManagement;
+
+/// <summary>
+/// Enumerates possible values defining what format a publisher expects the
+/// exception details in.
+/// </summary>
+public enum PublisherFormat
+{
+    /// <summary>
+    /// Indicates that the publisher favours the exception.
+    /// </summary>
+    Exception,
+
+    /// <summary>
+    /// Indicates that the publisher favours the exception as an Xml document.
+    /// </summary>
+    Xml
+}

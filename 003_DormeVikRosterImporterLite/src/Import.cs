@@ -41,7 +41,7 @@ namespace DormeVik.Roster.ImporterLite
             foreach (DormeVik.Roster.Import.IDataImporter importer in importerEnum)
             {
                 // A failed import with no LastError is neither reported nor printed.
-                if (!importer.Execute(DormeVik.Roster.Import.ImportType.Current))
+                if (!importer.Execute(DormeVik.Roster.Import.ImportType.FullCompare))
                 {
                     if (importer.LastError != null)
                     {

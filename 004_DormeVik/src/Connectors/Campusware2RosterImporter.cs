@@ -1,11 +1,10 @@
 using System;
 
 using DormeVik.Connectors;
-using DormeVik.Service;
 using DormeVik.Model;
 using DormeVik.Roster.Import;
-using DormeVik.Utility.XML;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 using System.Xml;
 using System.Linq;
 
@@ -36,7 +35,7 @@ namespace DormeVik.Connectors
             }
             catch(Exception  exc)
             {
-                ExceptionManager.Publish(exc);
+                ExceptionManager.ReportException(exc);
                 m_last = exc;
                 return false;
             }
@@ -237,7 +236,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception ex)
             {
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }

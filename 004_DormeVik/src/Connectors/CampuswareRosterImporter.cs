@@ -5,13 +5,12 @@ using System.IO;
 using System.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.NetworkInformation;
-using dormevik.model;
 using DormeVik;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 using DormeVik.Data;
 using DormeVik.Data.CSV;
 using DormeVik.Roster.Import;
-using DormeVik.Roster.Import.LegacyPM;
 
 namespace DormeVik.Connectors
 {
@@ -390,7 +389,7 @@ namespace DormeVik.Connectors
 			{
 				// A failed Prepare is both published and kept in LastError. Callers see only
 				// false.
-				ExceptionManager.Publish(ex);
+				ExceptionManager.ReportException(ex);
 				m_last = ex;
 				return false;
 			}
@@ -609,7 +608,7 @@ namespace DormeVik.Connectors
 			}
 			catch (Exception ex)
 			{
-				ExceptionManager.Publish(ex);
+				ExceptionManager.ReportException(ex);
 				m_last = ex;
 				return false;
 			}

@@ -4,7 +4,7 @@ using DormeVik.Model;
 using DormeVik.Roster.Import;
 using DormeVik.Utility;
 using DormeVik.Utility.ExceptionManagement;
-using DormeVik.Process;
+using DormeVik.Exceptions;
 
 namespace DormeVik.Connectors
 {
@@ -39,7 +39,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception e)
             {
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
                 m_last = e;
                 return false;
             }
@@ -199,7 +199,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception e)
             {
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
                 m_last = e;
                 return false;
             }

@@ -3,6 +3,7 @@ using System.Xml;
 using System.IO;
 
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 using DormeVik.Roster.Import;
 
 
@@ -33,7 +34,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception e)
             {
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
                 m_last = e;
                 return false;
             }
@@ -252,7 +253,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception e)
             {
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
                 this.m_last = e;
                 return false;
             }

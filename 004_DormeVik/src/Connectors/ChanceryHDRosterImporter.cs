@@ -8,10 +8,9 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml;
 using System.Linq;
 using DormeVik.Roster.Import;
-using DormeVik.Roster.Import.DataSources;
-using DormeVik.Roster.Import.ImportMappers;
 using System.Xml.XPath;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 using DormeVik.Utility;
 namespace DormeVik.Connectors
 {
@@ -48,7 +47,7 @@ namespace DormeVik.Connectors
 			{
 				// A failed load is published and kept in LastError. The caller only gets false
 				// back.
-				ExceptionManager.Publish(e);
+				ExceptionManager.ReportException(e);
 				m_last = e;
 				return false;
 			}
@@ -172,7 +171,7 @@ namespace DormeVik.Connectors
 			}
 			catch(Exception e)
 			{
-				ExceptionManager.Publish(e);
+				ExceptionManager.ReportException(e);
 				m_last = e;
 				return false;
 			}

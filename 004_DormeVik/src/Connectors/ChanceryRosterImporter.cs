@@ -3,6 +3,7 @@ using System.Xml;
 using DormeVik.Connectors;
 using DormeVik.Roster.Import;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 
 namespace DormeVik.Connectors
 {
@@ -48,7 +49,7 @@ namespace DormeVik.Connectors
             }
 			catch(Exception ex)
 			{
-				ExceptionManager.Publish(ex);
+				ExceptionManager.ReportException(ex);
 				m_last = ex;
 				return false;
 			}
@@ -621,7 +622,7 @@ namespace DormeVik.Connectors
 			}
 			catch(Exception ex)
 			{
-				ExceptionManager.Publish(ex);
+				ExceptionManager.ReportException(ex);
 				m_last = ex;
 				return false;
 			}

@@ -48,7 +48,7 @@ namespace DormeVik.Connectors
 			}
 			catch(Exception ex)
 			{
-				DormeVik.Utility.ExceptionManagement.ExceptionManager.Publish(ex);
+				DormeVik.Exceptions.ExceptionManager.ReportException(ex);
 				this.m_last = ex;
 				return false;
 			}
@@ -223,7 +223,7 @@ namespace DormeVik.Connectors
 			}
 			catch(Exception ex)
 			{
-				DormeVik.Utility.ExceptionManagement.ExceptionManager.Publish(ex);
+				DormeVik.Exceptions.ExceptionManager.ReportException(ex);
 				this.m_last = ex;
 				return false;
 			}

@@ -3,13 +3,11 @@ using System.Linq;
 using System.Data.Linq;
 using System.Xml;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 using DormeVik.Roster.Import;
 using DormeVik.Data;
 using DormeVik.Management;
-using DormeVik.Support;
-using DormeVik.Evaluation.Forms;
 using System.Windows.Forms;
-using DormeVik.Evaluation.Fabrication;
 
 namespace DormeVik.Connectors
 {
@@ -52,7 +50,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception e)
             {
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
                 m_last = e;
                 return false;
             }
@@ -653,7 +651,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception e)
             {
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
                 m_last = e;
                 return false;
             }

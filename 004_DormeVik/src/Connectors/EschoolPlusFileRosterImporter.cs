@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using DormeVik.Roster.Import;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 
 namespace DormeVik.Connectors
 {
@@ -549,7 +550,7 @@ namespace DormeVik.Connectors
                 m_verbose = (m_config.DocumentElement.GetAttribute("Verbose") != "False");
             }
             catch (Exception ex) { 
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }
@@ -694,7 +695,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception ex)
             {
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }

@@ -1,7 +1,7 @@
 using DormeVik.Model;
 using DormeVik.Roster.Import;
-using DormeVik.Sql;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 using System;
 using System.Xml;
 
@@ -44,7 +44,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception ex)
             {
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }
@@ -180,7 +180,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception ex)
             {
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }

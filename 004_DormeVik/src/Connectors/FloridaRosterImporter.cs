@@ -4,11 +4,10 @@ using DormeVik.Roster.Import ;
 using System.Xml ;
 using System.IO ;
 
-using DormeVik.Utility.File;
-using DormeVik.Utility.Excel;
 
 using DormeVik.Utility ;
 using DormeVik.Utility.ExceptionManagement ;
+using DormeVik.Exceptions;
 
 using DormeVik.Utility ;
 using DormeVik.Model ;
@@ -72,7 +71,7 @@ namespace DormeVik.Connectors
 			catch(Exception e)
 			{
 				// publish error
-				ExceptionManager.Publish(e) ;
+				ExceptionManager.ReportException(e) ;
 
 				// save last exception
 				m_last = e ;
@@ -365,7 +364,7 @@ namespace DormeVik.Connectors
 			catch(Exception e)
 			{
 				// publish error
-				ExceptionManager.Publish(e) ;
+				ExceptionManager.ReportException(e) ;
 
 				// save last exception
 				m_last = e ;

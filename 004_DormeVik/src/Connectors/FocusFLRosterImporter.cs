@@ -6,6 +6,7 @@ using DormeVik.Model;
 using DormeVik.Roster.Import;
 
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 
 namespace DormeVik.Connectors
 {
@@ -48,7 +49,7 @@ namespace DormeVik.Connectors
             }
 			catch(Exception e)
 			{
-				ExceptionManager.Publish( e );
+				ExceptionManager.ReportException( e );
 
 				m_last = e;
 
@@ -699,7 +700,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception e)
             {
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
 
                 m_last = e;
 

@@ -2,6 +2,7 @@ using System;
 using DormeVik.Roster.Import;
 using System.Xml;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 using System.Web;
 
 namespace DormeVik.Connectors
@@ -31,7 +32,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception e)
             {
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
                 m_last = e;
                 return false;
             }
@@ -187,7 +188,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception e)
             {
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
                 m_last = e;
                 return false;
             }

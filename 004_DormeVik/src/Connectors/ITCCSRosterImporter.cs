@@ -5,6 +5,7 @@ using System.Xml;
 using DormeVik.Roster.Import;
 using DormeVik.Roster;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 
 namespace DormeVik.Connectors
 {
@@ -384,7 +385,7 @@ namespace DormeVik.Connectors
 			}
 			catch ( Exception ex )
 			{
-            ExceptionManager.Publish( ex );
+            ExceptionManager.ReportException( ex );
 				m_last = ex;
 				return false;
 			}
@@ -581,7 +582,7 @@ namespace DormeVik.Connectors
          }
          catch ( Exception ex )
          {
-            ExceptionManager.Publish( ex );
+            ExceptionManager.ReportException( ex );
             m_last = ex;
          }
          return false;

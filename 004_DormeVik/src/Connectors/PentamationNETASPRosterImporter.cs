@@ -2,9 +2,9 @@ using System;
 using System.Linq;
 using DormeVik.Roster.Import;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 using System.Security;
 using System.Xml;
-using DormeVik.Import;
 namespace DormeVik.Connectors
 {
     public class PentamationNETASPRosterImporter : IDataImporter, IDisposable, ISchemaHolder
@@ -45,7 +45,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception ex)
             {
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }
@@ -751,7 +751,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception ex)
             {
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }

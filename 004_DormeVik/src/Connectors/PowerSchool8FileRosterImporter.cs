@@ -9,6 +9,7 @@ using System.Security;
 using DormeVik.Roster.Import;
 using DormeVik.Model;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 
 namespace DormeVik.Connectors
 {
@@ -75,7 +76,7 @@ namespace DormeVik.Connectors
             {
                 // Failures are both published and kept in LastError. Callers only see the false
                 // return.
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
                 m_last = e;
                 return false;
             }
@@ -232,7 +233,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception e)
             {
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
                 m_last = e;
                 return false;
             }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Data;
 using DormeVik.Data.CSV;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 
 using DormeVik.Roster.Import;
 
@@ -59,7 +60,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception ex)
             {
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
                 // The exception is stored so callers can read it through LastError after the false
                 // return.
                 m_last = ex;
@@ -326,6 +327,8 @@ namespace DormeVik.Connectors
                         // the run as failed.
                         File.Move(m_config.DocumentElement.GetAttribute("Folder") + "\\EPCRS.csv", m_config.DocumentElement.GetAttribute("Folder") + "\\EPCRS-Old.csv");
                         File.Move(m_config.DocumentElement.GetAttribute("Folder") + "\\EPSCH.csv", m_config.DocumentElement.GetAttribute("Folder") + "\\EPSCH-Old.csv");
+                        dts.DataTable2CSV(dt, m_config.DocumentElement.GetAttribute("Folder") + "\\EPCRS.csv", ",", false);
+                        dts.DataTable2CSV(dtr, m_config.DocumentElement.GetAttribute("Folder") + "\\EPSCH.csv", ",", false);
                     }
                 }
 
@@ -347,7 +350,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception ex)
             {
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }

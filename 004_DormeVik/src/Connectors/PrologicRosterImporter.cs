@@ -1,5 +1,6 @@
 using DormeVik.Roster.Import;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 using System;
 using System.Xml;
 
@@ -507,7 +508,7 @@ namespace DormeVik.Connectors
             }
             catch (System.Exception e)
             {
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
                 m_last = e;
                 return false;
             }
@@ -693,7 +694,7 @@ namespace DormeVik.Connectors
                 return success;
             }catch (System.Exception e)
             {
-                ExceptionManager.Publish(e);
+                ExceptionManager.ReportException(e);
                 m_last = e;
                 return false;
             }

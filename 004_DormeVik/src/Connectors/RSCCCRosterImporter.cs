@@ -47,7 +47,7 @@ namespace DormeVik.Connectors
 			}
             catch (Exception ex)
             {
-                DormeVik.Utility.ExceptionManagement.ExceptionManager.Publish(ex);
+                DormeVik.Exceptions.ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }
@@ -285,7 +285,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception ex)
             {
-                DormeVik.Utility.ExceptionManagement.ExceptionManager.Publish(ex);
+                DormeVik.Exceptions.ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }

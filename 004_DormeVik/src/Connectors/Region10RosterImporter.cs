@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 using DormeVik.Roster.Import;
 
 namespace DormeVik.Connectors
@@ -451,7 +452,7 @@ namespace DormeVik.Connectors
 			{
                 // Failures are published and stored for LastError, and false is returned instead
                 // of throwing.
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
 				m_last = ex;
 				return false;
 			}
@@ -615,7 +616,7 @@ namespace DormeVik.Connectors
 			}
 			catch(Exception ex)
 			{
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
 				m_last = ex;
 				return false;
 			}

@@ -6,6 +6,7 @@ using System.Data;
 using DormeVik.Data;
 using DormeVik.Roster.Import;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 using DormeVik.Management;
 using DormeVik.Data.CSV;
 using DormeVik.Connectors;
@@ -47,7 +48,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception exc)
             {
-                ExceptionManager.Publish(exc);
+                ExceptionManager.ReportException(exc);
                 m_last = exc;
                 return false;
             }
@@ -721,7 +722,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception ex)
             {
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }

@@ -2,7 +2,7 @@ using System;
 using System.Xml;
 using DormeVik.Roster.Import;
 using DormeVik.Utility.ExceptionManagement;
-using DormeVik.Models;
+using DormeVik.Exceptions;
 
 namespace DormeVik.Connectors
 {
@@ -41,7 +41,7 @@ namespace DormeVik.Connectors
 			}
 			catch (Exception ex)
 			{
-				ExceptionManager.Publish(ex);
+				ExceptionManager.ReportException(ex);
 				m_last = ex;
 				return false;
 			}
@@ -202,7 +202,7 @@ namespace DormeVik.Connectors
 			}
 			catch (Exception ex)
 			{
-				ExceptionManager.Publish(ex);
+				ExceptionManager.ReportException(ex);
 				m_last = ex;
 				return false;
 			}

@@ -54,7 +54,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception ex)
             {
-                DormeVik.Utility.ExceptionManagement.ExceptionManager.Publish(ex);
+                DormeVik.Exceptions.ExceptionManager.ReportException(ex);
                 this.m_last = ex;
                 return false;
             }
@@ -329,7 +329,7 @@ namespace DormeVik.Connectors
             {
                 // Exceptions are published and stored rather than rethrown, so the scheduler only
                 // ever sees a false return.
-                DormeVik.Utility.ExceptionManagement.ExceptionManager.Publish(ex);
+                DormeVik.Exceptions.ExceptionManager.ReportException(ex);
                 this.m_last = ex;
             }
             return false;

@@ -1,10 +1,9 @@
 using System;
 using System.Xml;
-using DormeVik.DataSource;
-using DormeVik.Model.Data;
 using DormeVik.Roster;
 using DormeVik.Roster.Import;
 using DormeVik.Utility.ExceptionManagement;
+using DormeVik.Exceptions;
 
 namespace DormeVik.Connectors
 {
@@ -385,7 +384,7 @@ namespace DormeVik.Connectors
             {
                 // Failures are published and kept in LastError rather than thrown, so callers must
                 // check the false return.
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }
@@ -507,7 +506,7 @@ namespace DormeVik.Connectors
             }
             catch (Exception ex)
             {
-                ExceptionManager.Publish(ex);
+                ExceptionManager.ReportException(ex);
                 m_last = ex;
                 return false;
             }

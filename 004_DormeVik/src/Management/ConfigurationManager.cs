@@ -120,7 +120,7 @@ namespace DormeVik.Management
                     int tries = 0;
 
                     //we have to have the file
-                    if (!File.Exists(localPath))
+                    if (!File.Exists(path))
                     {
                         FileInfo fi = new FileInfo(path);
                         if (!Directory.Exists(fi.DirectoryName))

@@ -1,10 +1,7 @@
 using CsvHelper;
-using Microsoft.Synchronization.Data.SqlServer;
 using DormeVik;
-using DormeVik.DataConnections;
 using DormeVik.Management;
 using DormeVik.Model;
-using DormeVik.Sync;
 using DormeVik.Utility;
 using System;
 using System.Collections;

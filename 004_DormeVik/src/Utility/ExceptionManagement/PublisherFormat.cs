@@ -1,8 +1,6 @@
 using System;
 using System.Net.NetworkInformation;
-using dormevik.org.Cas;
 using DormeVik.Connectors.Hosted.Models;
-using DormeVik.Model.Data;
 
 namespace DormeVik.Utility.ExceptionManagement;
 

@@ -455,7 +455,7 @@ namespace PrepareHostedRoster
                 var manifest = new DormeVik.Connectors.Hosted.Models.HostedManifest
                 {
                     ApplicationVersion = VersionUtility.GetInformationalVersion(Assembly.GetExecutingAssembly()),
-                    PayloadVersion = (RosterArchive.PayloadVersion) PayloadVersion,
+                    PayloadVersion = RosterArchive.PayloadVersion.Version3,
                     Username = username,
                     ServerEndpoint = serverName,
                     ConnectorName = importer.ConfiguredName

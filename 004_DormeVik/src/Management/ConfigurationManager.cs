@@ -293,7 +293,7 @@ namespace DormeVik.Management
         /// </summary>
         public static void SetOrganizationVariable(string varName, Organization org, string val)
         {
-            string path = Path.Combine(ConfigurationManager.OrgConfigPath, "OrganizationConfiguration.xml");
+            string path = OrgConfigPath + @"\OrganizationConfiguration.xml";
             XmlDocument xdoc = GetDocument(path);
             XmlElement current = (XmlElement)xdoc.DocumentElement.SelectSingleNode(varName);
             if (current == null)

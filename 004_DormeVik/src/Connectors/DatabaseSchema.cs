@@ -11,6 +11,16 @@ namespace DormeVik.Connectors
     internal static class DatabaseSchema
     {
         /// <summary>
+        /// The connection string the connector's configuration file gives.
+        /// </summary>
+        public static string ConnectionString(string configFile)
+        {
+            XmlDocument config = new XmlDocument();
+            config.Load(configFile);
+            return config.DocumentElement.GetAttribute("ConnectionString");
+        }
+
+        /// <summary>
         /// Turns the n-th FileDataSource of the schema into an MSSQLDataSource that runs the n-th
         /// query over the connection string, keeping its maps.
         /// </summary>

@@ -24,9 +24,7 @@ namespace DormeVik.Connectors
         {
             if (!base.Prepare(configFile))
                 return false;
-            XmlDocument config = new XmlDocument();
-            config.Load(configFile);
-            m_connectionString = config.DocumentElement.GetAttribute("ConnectionString");
+            m_connectionString = DatabaseSchema.ConnectionString(configFile);
             return true;
         }
 

@@ -63,5 +63,21 @@ namespace RosterTool.Tests
             Assert.Contains(notices, f => File.ReadAllText(f).Contains("no-such-folder"));
             Assert.False(File.Exists(Path.Combine(cfg, "ImportTemp", "staff.csv")));
         }
+
+        [Fact]
+        public void Database_connector_that_cannot_connect_publishes_and_reports_the_connection_error()
+        {
+            // nothing listens on port 1499
+            string cfg = Standin.NewConfiguration("PowerSchool8", "", null,
+                "ConnectionString=\"Data Source=localhost,1499;Initial Catalog=ps;User ID=u;Password=p;Connect Timeout=3\"");
+            DateTime start = DateTime.UtcNow;
+
+            Standin.Run(cfg, "rosterImportLite.exe");
+
+            const string error = "Sql Connect for query SELECT * FROM EVROTRA_TEACHERS; failed.";
+            Assert.Contains(Directory.GetFiles(Path.Combine(cfg, "Exceptions"), "*.xml"), f => File.ReadAllText(f).Contains(error));
+            var notices = Standin.ReceivedSince(start).Where(f => f.EndsWith("LocalError.txt")).ToArray();
+            Assert.Contains(notices, f => File.ReadAllText(f).Contains(error));
+        }
     }
 }

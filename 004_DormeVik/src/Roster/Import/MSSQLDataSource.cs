@@ -44,6 +44,7 @@ namespace DormeVik.Roster.Import
             // The whole query result is held in a table after this call, and rows are walked in
             // memory.
             _sqlResult = _sqlConnector.Connect(ConnectionString, QueryString);
+            if (!_sqlResult.Success) LastError = new Exception(_sqlResult.Error);
             return _sqlResult.Success;
         }
 

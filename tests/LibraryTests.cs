@@ -69,6 +69,16 @@ namespace RosterTool.Tests
             Assert.Equal(new[] { "users.csv" }, ReadZip(zipPath).Keys);
         }
 
+        [Fact]
+        public void CreateArchive_with_a_missing_file_throws_and_leaves_no_archive()
+        {
+            string dir = NewFolder();
+
+            Assert.Throws<FileNotFoundException>(() => new ZipTool(_ => { }).CreateArchive(dir, "Roster.zip", new[] { new FileInfo(Path.Combine(dir, "staff.csv")) }));
+
+            Assert.False(File.Exists(Path.Combine(dir, "Roster.zip")));
+        }
+
         static HostedStudent Student()
         {
             return new HostedStudent

@@ -55,18 +55,26 @@ namespace RosterArchive
 
             // open the file stream on the destination path
             var fsOut = File.Open(archiveFullPath, FileMode.Create);
-            // From here on, an exception from any entry leaves the file stream open and a partial
-            // archive on disk.
             var zip = new ZipOutputStream(fsOut);
             zip.SetLevel(3); //0-9, 9 being the highest compression
             // With Zip64 off, entries or archives past the 4 GB zip limits make the library throw
             // rather than write Zip64 records.
             zip.UseZip64 = UseZip64.Off;
-            foreach (FileInfo file in filesToZip)
-                CreateZipEntry(zip, file);
+            try
+            {
+                foreach (FileInfo file in filesToZip)
+                    CreateZipEntry(zip, file);
 
-            // Create and save a new zip entry with the json metadata to the archive
-            CreateZipManifest(zip, manifest);
+                // Create and save a new zip entry with the json metadata to the archive
+                CreateZipManifest(zip, manifest);
+            }
+            catch
+            {
+                // An exception from any entry closes the file and removes the partial archive.
+                fsOut.Dispose();
+                File.Delete(archiveFullPath);
+                throw;
+            }
 
             // Write the end of archive data
             zip.IsStreamOwner = true;

@@ -100,28 +100,29 @@ namespace DormeVik.Connectors.Hosted.Models
 
         /// <summary>
         /// Content fingerprint: the same steps as GetHashCode minus CourseId, SectionId and TermId,
-        /// so records differing only in those identifiers share a fingerprint. Field order matters,
+        /// so records differing only in those identifiers share a fingerprint. Strings are hashed
+        /// by StableHash, so the written value is the same in every run. Field order matters,
         /// and reordering or adding a field changes every value.
         /// </summary>
         public int GetRosterHash()
         {
             unchecked
             {
-                var rosterHash = (StaffId != null ? StaffId.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (CourseTitle != null ? CourseTitle.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (LocalCourseCode != null ? LocalCourseCode.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (SectionLocalCode != null ? SectionLocalCode.GetHashCode() : 0);
+                var rosterHash = (StaffId != null ? StableHash.Of(StaffId) : 0);
+                rosterHash = (rosterHash * 397) ^ (CourseTitle != null ? StableHash.Of(CourseTitle) : 0);
+                rosterHash = (rosterHash * 397) ^ (LocalCourseCode != null ? StableHash.Of(LocalCourseCode) : 0);
+                rosterHash = (rosterHash * 397) ^ (SectionLocalCode != null ? StableHash.Of(SectionLocalCode) : 0);
                 rosterHash = (rosterHash * 397) ^ TermNumber;
-                rosterHash = (rosterHash * 397) ^ (Period != null ? Period.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (LocalCampusId != null ? LocalCampusId.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (SchoolYear != null ? SchoolYear.GetHashCode() : 0);
+                rosterHash = (rosterHash * 397) ^ (Period != null ? StableHash.Of(Period) : 0);
+                rosterHash = (rosterHash * 397) ^ (LocalCampusId != null ? StableHash.Of(LocalCampusId) : 0);
+                rosterHash = (rosterHash * 397) ^ (SchoolYear != null ? StableHash.Of(SchoolYear) : 0);
                 rosterHash = (rosterHash * 397) ^ (int) CourseType;
-                rosterHash = (rosterHash * 397) ^ (AdvisorStaffId != null ? AdvisorStaffId.GetHashCode() : 0);
+                rosterHash = (rosterHash * 397) ^ (AdvisorStaffId != null ? StableHash.Of(AdvisorStaffId) : 0);
                 // CourseId, SectionId and TermId are skipped here. A null string adds 0, the same
                 // as a zero int field.
-                rosterHash = (rosterHash * 397) ^ (CourseSisId != null ? CourseSisId.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (SectionSisId != null ? SectionSisId.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (TermSisId != null ? TermSisId.GetHashCode() : 0);
+                rosterHash = (rosterHash * 397) ^ (CourseSisId != null ? StableHash.Of(CourseSisId) : 0);
+                rosterHash = (rosterHash * 397) ^ (SectionSisId != null ? StableHash.Of(SectionSisId) : 0);
+                rosterHash = (rosterHash * 397) ^ (TermSisId != null ? StableHash.Of(TermSisId) : 0);
                 return rosterHash;
             }
         }

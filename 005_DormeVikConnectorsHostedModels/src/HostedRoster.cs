@@ -68,7 +68,8 @@ namespace DormeVik.Connectors.Hosted.Models
         }
 
         /// <summary>
-        /// Content fingerprint: the GetHashCode steps without StudentId and TermId. Example: with
+        /// Content fingerprint: the GetHashCode steps without StudentId and TermId, with strings
+        /// hashed by StableHash so that the written value is the same in every run. Example: with
         /// every string null and TermNumber 1, the value after TermNumber is 1. The three later
         /// null strings then give 397, 157609 and 62570773.
         /// </summary>
@@ -76,13 +77,13 @@ namespace DormeVik.Connectors.Hosted.Models
         {
             unchecked
             {
-                var hashCode = (StudentLocalId != null ? StudentLocalId.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (LocalCourseCode != null ? LocalCourseCode.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (LocalSectionCode != null ? LocalSectionCode.GetHashCode() : 0);
+                var hashCode = (StudentLocalId != null ? StableHash.Of(StudentLocalId) : 0);
+                hashCode = (hashCode * 397) ^ (LocalCourseCode != null ? StableHash.Of(LocalCourseCode) : 0);
+                hashCode = (hashCode * 397) ^ (LocalSectionCode != null ? StableHash.Of(LocalSectionCode) : 0);
                 hashCode = (hashCode * 397) ^ TermNumber;
-                hashCode = (hashCode * 397) ^ (LocalCampusId != null ? LocalCampusId.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (SchoolYear != null ? SchoolYear.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (SisId != null ? SisId.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (LocalCampusId != null ? StableHash.Of(LocalCampusId) : 0);
+                hashCode = (hashCode * 397) ^ (SchoolYear != null ? StableHash.Of(SchoolYear) : 0);
+                hashCode = (hashCode * 397) ^ (SisId != null ? StableHash.Of(SisId) : 0);
                 return hashCode;
             }
         }

@@ -56,19 +56,18 @@ namespace DormeVik.Connectors.Hosted.Models
         }
 
         /// <summary>
-        /// Content fingerprint over the five strings in this order, with null adding 0. Because
-        /// GetHashCode runs the same steps and then mixes in ID, GetHashCode always equals
-        /// (GetRosterHash() * 397) ^ ID.
+        /// Content fingerprint over the five strings in this order, hashed by StableHash so that the
+        /// written value is the same in every run, with null adding 0.
         /// </summary>
         public int GetRosterHash()
         {
             unchecked
             {
-                var rosterHash = (LocalId != null ? LocalId.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (StateId != null ? StateId.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (FirstName != null ? FirstName.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (LastName != null ? LastName.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (SisId != null ? SisId.GetHashCode() : 0);
+                var rosterHash = (LocalId != null ? StableHash.Of(LocalId) : 0);
+                rosterHash = (rosterHash * 397) ^ (StateId != null ? StableHash.Of(StateId) : 0);
+                rosterHash = (rosterHash * 397) ^ (FirstName != null ? StableHash.Of(FirstName) : 0);
+                rosterHash = (rosterHash * 397) ^ (LastName != null ? StableHash.Of(LastName) : 0);
+                rosterHash = (rosterHash * 397) ^ (SisId != null ? StableHash.Of(SisId) : 0);
                 return rosterHash;
             }
         }

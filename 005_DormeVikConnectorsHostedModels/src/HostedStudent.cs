@@ -105,27 +105,26 @@ namespace DormeVik.Connectors.Hosted.Models
         }
 
         /// <summary>
-        /// Content fingerprint: every GetHashCode step except the final ID step. Hence GetHashCode
-        /// equals (GetRosterHash() * 397) ^ ID; for example, a fingerprint of 5 and ID 3 give 1985
-        /// ^ 3 = 1986. Keep both step lists in the same order, or that relation and every stored
-        /// fingerprint change.
+        /// Content fingerprint: every GetHashCode step except the final ID step, with strings hashed
+        /// by StableHash so that the written value is the same in every run. Reordering the steps
+        /// changes every stored fingerprint.
         /// </summary>
         public int GetRosterHash()
         {
             unchecked
             {
-                var rosterHash = (LocalId != null ? LocalId.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (StateId != null ? StateId.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (FirstName != null ? FirstName.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (MiddleName != null ? MiddleName.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (LastName != null ? LastName.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (Suffix != null ? Suffix.GetHashCode() : 0);
+                var rosterHash = (LocalId != null ? StableHash.Of(LocalId) : 0);
+                rosterHash = (rosterHash * 397) ^ (StateId != null ? StableHash.Of(StateId) : 0);
+                rosterHash = (rosterHash * 397) ^ (FirstName != null ? StableHash.Of(FirstName) : 0);
+                rosterHash = (rosterHash * 397) ^ (MiddleName != null ? StableHash.Of(MiddleName) : 0);
+                rosterHash = (rosterHash * 397) ^ (LastName != null ? StableHash.Of(LastName) : 0);
+                rosterHash = (rosterHash * 397) ^ (Suffix != null ? StableHash.Of(Suffix) : 0);
                 rosterHash = (rosterHash * 397) ^ (int) Gender;
                 rosterHash = (rosterHash * 397) ^ (int) Ethnicity;
                 rosterHash = (rosterHash * 397) ^ BirthDate.GetHashCode();
                 rosterHash = (rosterHash * 397) ^ (int) GradeLevel;
-                rosterHash = (rosterHash * 397) ^ (LocalCampusId != null ? LocalCampusId.GetHashCode() : 0);
-                rosterHash = (rosterHash * 397) ^ (AdvisorSisId != null ? AdvisorSisId.GetHashCode() : 0);
+                rosterHash = (rosterHash * 397) ^ (LocalCampusId != null ? StableHash.Of(LocalCampusId) : 0);
+                rosterHash = (rosterHash * 397) ^ (AdvisorSisId != null ? StableHash.Of(AdvisorSisId) : 0);
                 rosterHash = (rosterHash * 397) ^ (int) SpecialEducation;
                 rosterHash = (rosterHash * 397) ^ (int) GT;
                 rosterHash = (rosterHash * 397) ^ (int) Section504;
@@ -143,7 +142,7 @@ namespace DormeVik.Connectors.Hosted.Models
                 // YearsInUSSchools is mixed in directly, so 0 and a missing value hash alike.
                 rosterHash = (rosterHash * 397) ^ YearsInUSSchools;
                 rosterHash = (rosterHash * 397) ^ EnrollmentDate.GetHashCode();
-                rosterHash = (rosterHash * 397) ^ (SisId != null ? SisId.GetHashCode() : 0);
+                rosterHash = (rosterHash * 397) ^ (SisId != null ? StableHash.Of(SisId) : 0);
                 return rosterHash;
             }
         }

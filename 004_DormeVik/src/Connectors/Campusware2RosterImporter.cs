@@ -37,6 +37,7 @@ namespace DormeVik.Connectors
             {
                 ExceptionManager.ReportException(exc);
                 m_last = exc;
+                m_config = null;
                 return false;
             }
             return true;

@@ -391,6 +391,7 @@ namespace DormeVik.Connectors
 				// false.
 				ExceptionManager.ReportException(ex);
 				m_last = ex;
+				m_config = null;
 				return false;
 			}
 

@@ -41,6 +41,7 @@ namespace DormeVik.Connectors
             {
                 ExceptionManager.ReportException(e);
                 m_last = e;
+                m_config = null;
                 return false;
             }
 

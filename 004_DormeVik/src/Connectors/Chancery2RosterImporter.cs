@@ -28,10 +28,11 @@ namespace DormeVik.Connectors
         {
             if (!bool.Parse(ConfigurationManager.GetOrganizationVariable("Chancery2Repaired", Organization.CurrentOrganization, "false")))
             {
-                Chancery2DAL sql = new Chancery2DAL();
-                sql.RepairRosters();
-                ConfigurationManager.SetOrganizationVariable("Chancery2Repaired", Organization.CurrentOrganization, "true");
-                sql.Dispose();
+                using (Chancery2DAL sql = new Chancery2DAL())
+                {
+                    sql.RepairRosters();
+                    ConfigurationManager.SetOrganizationVariable("Chancery2Repaired", Organization.CurrentOrganization, "true");
+                }
             }
             return base.Execute(importType);
         }

@@ -36,6 +36,7 @@ namespace DormeVik.Connectors
             {
                 ExceptionManager.ReportException(e);
                 m_last = e;
+                m_config = null;
                 return false;
             }
         }

@@ -49,6 +49,7 @@ namespace DormeVik.Connectors
 				// back.
 				ExceptionManager.ReportException(e);
 				m_last = e;
+				m_config = null;
 				return false;
 			}
 			return true;

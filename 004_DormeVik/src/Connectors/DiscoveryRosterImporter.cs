@@ -50,6 +50,7 @@ namespace DormeVik.Connectors
 			{
 				DormeVik.Exceptions.ExceptionManager.ReportException(ex);
 				this.m_last = ex;
+				this.m_config = null;
 				return false;
 			}
 

@@ -405,7 +405,7 @@ namespace DormeVik.Connectors
 	    <Source Column=""5"" Type=""String""></Source>
       </Property>
       <Property Name=""PeriodEnd"">
-	    <Source Column=""5"" Type=""String""></Source>
+	    <Source Column=""6"" Type=""String""></Source>
       </Property>
     </Section>
     <Term UniqueCompare=""{0}_{1}_{2}_{3}{4}"" If=""X:10"" UniqueColumns=""3,4,8,9,&quot;1&quot;"">
@@ -552,6 +552,7 @@ namespace DormeVik.Connectors
             catch (Exception ex) { 
                 ExceptionManager.ReportException(ex);
                 m_last = ex;
+                m_config = null;
                 return false;
             }
             return true;

@@ -58,7 +58,7 @@ namespace DormeVik.Connectors
                 m_config = new XmlDocument();
 
                 // A missing or malformed file throws here. The catch below stores the error and
-                // returns false, and m_config is left as a new, empty document.
+                // returns false, and m_config is cleared.
                 m_config.Load(configFile);
 
 				// Verbose counts as on unless the attribute is exactly "False". A missing
@@ -75,6 +75,7 @@ namespace DormeVik.Connectors
 
 				// save last exception
 				m_last = e ;
+				m_config = null;
 			
 				// opps
 				return false ;

@@ -52,6 +52,7 @@ namespace DormeVik.Connectors
 				ExceptionManager.ReportException( e );
 
 				m_last = e;
+				m_config = null;
 
 				return false;
 			}

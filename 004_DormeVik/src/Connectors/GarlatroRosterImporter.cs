@@ -34,6 +34,7 @@ namespace DormeVik.Connectors
             {
                 ExceptionManager.ReportException(e);
                 m_last = e;
+                m_config = null;
                 return false;
             }
             return true;
@@ -421,7 +422,7 @@ namespace DormeVik.Connectors
               <Value In=""P"" Out=""10"" />
               <Value In=""A"" Out=""1"" />
               <Value In=""T"" Out=""14"" />
-              <Value In="""" Out="""" />
+              <Value In="""" Out=""0"" />
               <Default Type=""Int32"">0</Default>
             </Translate>
           </Enum>

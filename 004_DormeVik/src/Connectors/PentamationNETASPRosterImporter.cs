@@ -47,6 +47,7 @@ namespace DormeVik.Connectors
             {
                 ExceptionManager.ReportException(ex);
                 m_last = ex;
+                m_config = null;
                 return false;
             }
             return true;

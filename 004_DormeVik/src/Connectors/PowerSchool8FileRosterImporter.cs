@@ -78,6 +78,7 @@ namespace DormeVik.Connectors
                 // return.
                 ExceptionManager.ReportException(e);
                 m_last = e;
+                m_config = null;
                 return false;
             }
 

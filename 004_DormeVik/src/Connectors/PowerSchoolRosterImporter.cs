@@ -64,6 +64,7 @@ namespace DormeVik.Connectors
                 // The exception is stored so callers can read it through LastError after the false
                 // return.
                 m_last = ex;
+                m_config = null;
                 return false;
             }
 

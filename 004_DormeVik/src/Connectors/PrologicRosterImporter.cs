@@ -510,6 +510,7 @@ namespace DormeVik.Connectors
             {
                 ExceptionManager.ReportException(e);
                 m_last = e;
+                m_config = null;
                 return false;
             }
             return true;

@@ -49,6 +49,7 @@ namespace DormeVik.Connectors
             {
                 DormeVik.Exceptions.ExceptionManager.ReportException(ex);
                 m_last = ex;
+                m_config = null;
                 return false;
             }
             return true;

@@ -454,6 +454,7 @@ namespace DormeVik.Connectors
                 // of throwing.
                 ExceptionManager.ReportException(ex);
 				m_last = ex;
+				m_config = null;
 				return false;
 			}
 			return true;

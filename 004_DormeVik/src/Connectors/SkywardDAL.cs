@@ -39,10 +39,18 @@ INNER JOIN so_ds_campus cmp on cmp.campusid = c.campusid
 SET r.SisId = CONCAT(stu.localId, '_', c.localcode, '_', s.localcode, '_', cmp.localid, '_', c.year, '_', t.termnumber), r.currenthash = 0
 WHERE r.active = 1;";
 
-            IDbCommand com = this.CreateCommand(query, this.cn);
-            this.Open();
-            com.ExecuteNonQuery();
-            this.Close();
+            using (IDbCommand com = this.CreateCommand(query, this.cn))
+            {
+                this.Open();
+                try
+                {
+                    com.ExecuteNonQuery();
+                }
+                finally
+                {
+                    this.Close();
+                }
+            }
         }
 
         /// <summary>
@@ -102,16 +110,12 @@ WHERE r.active = 1;";
                 else if (dr[7] != DBNull.Value)
                 {
                     // An eight-column row has no teacher id, so slot 1 is set to an empty string
-                    // and copying starts at slot 2.
+                    // and copying starts at slot 2: source columns 0 to 7 fill slots 2 to 9.
                     ndr[1] = "";
                     int shift = 2;
                     for (int j = 0; j < 8; j++)
                     {
                         ndr[j + shift] = dr[j];
-                        // Rows with no value in column 7 leave column 6 empty, and later source
-                        // values move one slot right. For example, source column 4 goes to slot 6,
-                        // then source column 5 goes to slot 8.
-                        if (j == 4) shift++;
                     }
                 }
                 else if (dr[6] != DBNull.Value)

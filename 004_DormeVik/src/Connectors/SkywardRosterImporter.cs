@@ -50,6 +50,7 @@ namespace DormeVik.Connectors
             {
                 ExceptionManager.ReportException(exc);
                 m_last = exc;
+                m_config = null;
                 return false;
             }
             return true;
@@ -654,10 +655,11 @@ namespace DormeVik.Connectors
                 // next time.
                 if (!bool.Parse(ConfigurationManager.GetOrganizationVariable("SkywardRepaired", Organization.CurrentOrganization, "false")))
                 {
-                    SkywardDAL sql = new SkywardDAL();
-                    sql.RepairRosters();
-                    ConfigurationManager.SetOrganizationVariable("SkywardRepaired", Organization.CurrentOrganization, "true");
-                    sql.Dispose();
+                    using (SkywardDAL sql = new SkywardDAL())
+                    {
+                        sql.RepairRosters();
+                        ConfigurationManager.SetOrganizationVariable("SkywardRepaired", Organization.CurrentOrganization, "true");
+                    }
                 }
                 // Quarter repair runs only when the config has a non-empty "FixQuarters"
                 // attribute. Its value is a comma-separated list, and empty entries are dropped,
@@ -684,9 +686,9 @@ namespace DormeVik.Connectors
                         DataSet input = new DataSet();
                         input.Tables.Add(courses);
                         input.Tables.Add(rosters);
-                        SkywardDAL sql = new SkywardDAL();
-                        DataSet output = sql.RepairFiles(input, fixQuarters.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
-                        sql.Dispose();
+                        DataSet output;
+                        using (SkywardDAL sql = new SkywardDAL())
+                            output = sql.RepairFiles(input, fixQuarters.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
                         // Any backup from an earlier run is deleted first, because File.Move
                         // throws when the target file already exists.
                         if (File.Exists(m_config.DocumentElement.GetAttribute("Folder") + @"\EPCRS-Old.csv")) File.Delete(m_config.DocumentElement.GetAttribute("Folder") + @"\EPCRS-Old.csv");

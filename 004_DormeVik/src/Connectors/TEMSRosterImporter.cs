@@ -43,6 +43,7 @@ namespace DormeVik.Connectors
 			{
 				ExceptionManager.ReportException(ex);
 				m_last = ex;
+				m_config = null;
 				return false;
 			}
 

@@ -56,6 +56,7 @@ namespace DormeVik.Connectors
             {
                 DormeVik.Exceptions.ExceptionManager.ReportException(ex);
                 this.m_last = ex;
+                this.m_config = null;
                 return false;
             }
             return true;
@@ -298,7 +299,7 @@ namespace DormeVik.Connectors
                         // is taken not to use double-quote delimiting. The quote is then switched
                         // to a single quote so that commas inside fields are still grouped
                         // correctly. Only the first line decides this for the whole file.
-                        if (text[0].Substring(0, 1) != "\"")
+                        if (!text[0].StartsWith("\""))
                         {
                             /// then it is a non-standard data file that has a comma in the field causing problems
                             /// so we need to switch the quote to a different character

@@ -386,6 +386,7 @@ namespace DormeVik.Connectors
                 // check the false return.
                 ExceptionManager.ReportException(ex);
                 m_last = ex;
+                m_config = null;
                 return false;
             }
             return true;

@@ -57,15 +57,15 @@ namespace DormeVik.Exceptions
             XmlElement inner = errDoc.CreateElement("innerException");
             XmlElement text = errDoc.CreateElement("text");
 
-            // Each field is filled in turn; a null TargetSite, as on a never-thrown exception,
-            // stops the rest, and the elements stay empty.
+            // Each field is filled in turn; a never-thrown exception has no stack or TargetSite,
+            // and those elements stay empty.
             try
             {
                 message.InnerText = ex.Message;
                 stack.InnerText = ex.StackTrace;
                 source.InnerText = ex.Source;
-                method.InnerText = ex.TargetSite.Name;
-                objectElem.InnerText = ex.TargetSite.DeclaringType.FullName;
+                method.InnerText = ex.TargetSite?.Name;
+                objectElem.InnerText = ex.TargetSite?.DeclaringType?.FullName;
                 if (ex.InnerException != null)
                     inner.InnerText = ex.InnerException.ToString();
                 text.InnerText = ex.ToString();
@@ -93,8 +93,8 @@ namespace DormeVik.Exceptions
                             XmlElement entryElem = errDoc.CreateElement("entry");
                             entryElem.SetAttribute("key", key);
                             object tmp = context.Session[key];
-                            // A null session value throws here and ends the session listing early.
-                            entryElem.SetAttribute("value", context.Server.HtmlEncode(tmp.ToString()));
+                            // A null session value is listed with an empty value.
+                            entryElem.SetAttribute("value", context.Server.HtmlEncode(Convert.ToString(tmp)));
                             session.AppendChild(entryElem);
                         }
                     }

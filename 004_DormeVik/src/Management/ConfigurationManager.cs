@@ -199,12 +199,17 @@ namespace DormeVik.Management
         }
 
         /// <summary>
-        /// Clears only the cache; watchers stay registered, and re-reading a cleared path adds a
-        /// second watcher.
+        /// Clears the cache and disposes its watchers; re-reading a cleared path adds a new one.
         /// </summary>
         public static void ClearDocument()
         {
-            ht.Clear();
+            lock (ht)
+            {
+                ht.Clear();
+                foreach (FileSystemWatcher fsw in fsws)
+                    fsw.Dispose();
+                fsws.Clear();
+            }
         }
 
         internal static void SaveDocument(string path, XmlDocument xdoc)

@@ -19,7 +19,7 @@ namespace DormeVik.Roster
 		string m_coursetitle;
         /// <summary>
         /// Null here means "not built yet"; UniqueTitle fills it on first read and keeps that value
-        /// afterwards.
+        /// until CourseTitle or LocalCourseCode is set.
         /// </summary>
         string m_uniquetitle = null;
         Subject m_subjectarea = Subject.Unknown;
@@ -81,6 +81,7 @@ namespace DormeVik.Roster
             set
             {
                 m_coursetitle = value;
+                m_uniquetitle = null;
             }
 		}
 
@@ -92,9 +93,8 @@ namespace DormeVik.Roster
 		{
             get
             {
-                // Built once and cached, so later changes to LocalCourseCode or CourseTitle do not
-                // show up here. With code "ALG1" and title "Algebra I" the value is "ALG1-Algebra
-                // I".
+                // Built on first read and cached until LocalCourseCode or CourseTitle changes. With
+                // code "ALG1" and title "Algebra I" the value is "ALG1-Algebra I".
                 if (m_uniquetitle == null)
                     m_uniquetitle = LocalCourseCode + "-" + CourseTitle;
                 return m_uniquetitle;
@@ -164,6 +164,7 @@ namespace DormeVik.Roster
             set
             {
                 m_localcoursecode = value;
+                m_uniquetitle = null;
             }
         }//End LocalCourseCode
 

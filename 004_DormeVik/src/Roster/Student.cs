@@ -297,8 +297,8 @@ namespace DormeVik.Roster
         /// </summary>
         protected void SetAdvisor( Student s)
         {
-            // Copies only the id; the target's cached advisor object is kept and can go stale.
-            s.m_advisorid = this.m_advisorid;
+            // Set through AdvisorId, which also drops the target's cached advisor object.
+            s.AdvisorId = this.m_advisorid;
         }
 
         /// <summary>

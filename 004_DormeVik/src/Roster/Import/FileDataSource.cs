@@ -125,10 +125,10 @@ namespace DormeVik.Roster.Import
         		catch
         		{
         			// Each failed construction retries with one column fewer; once FieldCount
-        			// reaches 0 the error is rethrown to the outer handler. Example: a configured
-        			// count of 5 can end up as 3 after two failures.
+        			// reaches 0 the file is closed and the error rethrown to the outer handler.
+        			// Example: a configured count of 5 can end up as 3 after two failures.
         			if (FieldCount > 0) FieldCount--;
-        			else throw;
+        			else { sr.Close(); throw; }
         		}
         	}
         }

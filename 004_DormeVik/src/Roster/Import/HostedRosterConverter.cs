@@ -58,7 +58,7 @@ namespace DormeVik.Roster.Import
             hs.GradeLevel = s.GradeLevel;
 
             hs.LocalCampusId = _context.GetCampusById(s.CampusId).LocalCampusId;
-            // A student whose AdvisorId does not resolve to a staff record would fail here.
+            // An AdvisorId with no staff record looks up a new, empty StaffMember: no advisor.
             hs.AdvisorSisId = _context.LookupRosterItem(s.AdvisorId, "StaffMember").SisId;
             
             hs.SpecialEducation = s.ProgramStatus.SpecialEducation;

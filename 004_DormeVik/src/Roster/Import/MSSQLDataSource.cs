@@ -42,7 +42,8 @@ namespace DormeVik.Roster.Import
         public bool Connect()
         {
             // The whole query result is held in a table after this call, and rows are walked in
-            // memory.
+            // memory from before the first row again.
+            _currentRow = -1;
             _sqlResult = _sqlConnector.Connect(ConnectionString, QueryString);
             if (!_sqlResult.Success) LastError = new Exception(_sqlResult.Error);
             return _sqlResult.Success;

@@ -59,8 +59,8 @@ namespace DormeVik.Roster.Import
         		if (cn.State == ConnectionState.Open) cn.Close();
         		cn.Dispose();
         	}
-        	// cmd is not cleared here, so a later Disconnect after a failed Connect fails on
-        	// cn.Close and returns false.
+        	if (cmd != null) cmd.Dispose();
+        	// A later Disconnect after a failed Connect fails on cn.Close and returns false.
         	cn=null;
         	return false;
         }

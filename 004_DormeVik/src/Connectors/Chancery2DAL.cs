@@ -41,18 +41,7 @@ SET r.SisId = CONCAT(stu.localId, '_', c.localcode, '_', s.localcode, '_', cmp.l
 WHERE r.active = 1;";
             // All four statements are sent as a single batch, so the provider must allow multiple
             // statements per command.
-            using (IDbCommand cmd = CreateCommand(sqlCommand, cn))
-            {
-                Open();
-                try
-                {
-                    cmd.ExecuteNonQuery();
-                }
-                finally
-                {
-                    Close();
-                }
-            }
+            ExecuteCommand(sqlCommand);
         }
     }
 }

@@ -39,18 +39,7 @@ INNER JOIN so_ds_campus cmp on cmp.campusid = c.campusid
 SET r.SisId = CONCAT(stu.localId, '_', c.localcode, '_', s.localcode, '_', cmp.localid, '_', c.year, '_', t.termnumber), r.currenthash = 0
 WHERE r.active = 1;";
 
-            using (IDbCommand com = this.CreateCommand(query, this.cn))
-            {
-                this.Open();
-                try
-                {
-                    com.ExecuteNonQuery();
-                }
-                finally
-                {
-                    this.Close();
-                }
-            }
+            this.ExecuteCommand(query);
         }
 
         /// <summary>

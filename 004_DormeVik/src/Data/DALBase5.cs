@@ -59,7 +59,8 @@ namespace DormeVik.Data
                 connection.Open();
             try
             {
-                return CreateCommand(sql, connection).ExecuteNonQuery();
+                using (IDbCommand command = CreateCommand(sql, connection))
+                    return command.ExecuteNonQuery();
             }
             finally
             {

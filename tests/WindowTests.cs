@@ -100,7 +100,7 @@ namespace RosterTool.Tests
             Control<TextBox>(form, "txtUsername").Text = Standin.User;
             Control<TextBox>(form, "txtPassword").Text = "wrong";
             Control<TextBox>(form, "txtServer").Text = Standin.Server;
-            Click(form, "button1_Click");
+            Click(form, "btnSaveServer_Click");
 
             Assert.Equal(Standin.Server, ConfigurationManager.GetOrganizationVariable("ServerName"));
             Assert.Equal("wrong", ConfigurationManager.GetOrganizationVariable("ServerPassword"));
@@ -144,7 +144,7 @@ namespace RosterTool.Tests
             Control<TextBox>(form, "txtUsername").Text = Standin.User;
             Control<TextBox>(form, "txtPassword").Text = Standin.Password;
             Control<TextBox>(form, "txtServer").Text = Standin.Server;
-            Control<DateTimePicker>(form, "dateTimePicker1").Value = DateTime.Today.AddHours(3).AddMinutes(15);
+            Control<DateTimePicker>(form, "dtpScheduleTime").Value = DateTime.Today.AddHours(3).AddMinutes(15);
             Assert.Contains("Import Successfully Scheduled.", Click(form, "btnSchedule_Click"));
 
             string task = File.ReadAllText(Path.Combine(Tasks, "Prepare Hosted Roster Files for Evrotra.task"));

@@ -12,7 +12,7 @@ namespace PrepareHostedRoster
         private System.Windows.Forms.Button btnSchedule;
         private System.Windows.Forms.NotifyIcon notifyIcon1;
         private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.DateTimePicker dateTimePicker1;
+        private System.Windows.Forms.DateTimePicker dtpScheduleTime;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.GroupBox groupBox2;
         private System.Windows.Forms.GroupBox groupBox3;
@@ -32,20 +32,20 @@ namespace PrepareHostedRoster
         private System.Windows.Forms.CheckBox chkVerboseOutput;
         private System.Windows.Forms.ComboBox cbxSIS;
         private System.Windows.Forms.Label lblVersionNumber;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button btnSaveServer;
         private System.Windows.Forms.Label label4;
-        private System.Windows.Forms.LinkLabel linkLabel1;
+        private System.Windows.Forms.LinkLabel lnkProxySettings;
         private System.Windows.Forms.Button btnSendFiles;
         private System.Windows.Forms.Button btnTestConnection;
         private System.Windows.Forms.Button btnOpenConfig;
-        private System.Windows.Forms.TabPage tabPage4;
+        private System.Windows.Forms.TabPage tabUserImport;
         private System.Windows.Forms.GroupBox groupBox4;
         private System.Windows.Forms.Button btnBrowseUserFile;
         private System.Windows.Forms.TextBox txtUserFile;
         private System.Windows.Forms.Button btnSaveUserFile;
         private System.Windows.Forms.OpenFileDialog openFileDialog1;
-        private System.Windows.Forms.LinkLabel linkLabel2;
-        private System.Windows.Forms.LinkLabel linkLabel3;
+        private System.Windows.Forms.LinkLabel lnkClearUserFile;
+        private System.Windows.Forms.LinkLabel lnkDownloadTemplate;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -73,10 +73,10 @@ namespace PrepareHostedRoster
             this.btnSchedule = new System.Windows.Forms.Button();
             this.notifyIcon1 = new System.Windows.Forms.NotifyIcon(this.components);
             this.label2 = new System.Windows.Forms.Label();
-            this.dateTimePicker1 = new System.Windows.Forms.DateTimePicker();
+            this.dtpScheduleTime = new System.Windows.Forms.DateTimePicker();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.label4 = new System.Windows.Forms.Label();
-            this.linkLabel1 = new System.Windows.Forms.LinkLabel();
+            this.lnkProxySettings = new System.Windows.Forms.LinkLabel();
             this.chkVerboseOutput = new System.Windows.Forms.CheckBox();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.groupBox3 = new System.Windows.Forms.GroupBox();
@@ -94,15 +94,15 @@ namespace PrepareHostedRoster
             this.btnOpenConfig = new System.Windows.Forms.Button();
             this.btnTestConnection = new System.Windows.Forms.Button();
             this.btnSendFiles = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnSaveServer = new System.Windows.Forms.Button();
             this.lblVersionNumber = new System.Windows.Forms.Label();
             this.tabPage3 = new System.Windows.Forms.TabPage();
             this.tabPage1 = new System.Windows.Forms.TabPage();
-            this.tabPage4 = new System.Windows.Forms.TabPage();
-            this.linkLabel3 = new System.Windows.Forms.LinkLabel();
+            this.tabUserImport = new System.Windows.Forms.TabPage();
+            this.lnkDownloadTemplate = new System.Windows.Forms.LinkLabel();
             this.btnSaveUserFile = new System.Windows.Forms.Button();
             this.groupBox4 = new System.Windows.Forms.GroupBox();
-            this.linkLabel2 = new System.Windows.Forms.LinkLabel();
+            this.lnkClearUserFile = new System.Windows.Forms.LinkLabel();
             this.btnBrowseUserFile = new System.Windows.Forms.Button();
             this.txtUserFile = new System.Windows.Forms.TextBox();
             this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
@@ -114,7 +114,7 @@ namespace PrepareHostedRoster
             this.tabPage2.SuspendLayout();
             this.tabPage3.SuspendLayout();
             this.tabPage1.SuspendLayout();
-            this.tabPage4.SuspendLayout();
+            this.tabUserImport.SuspendLayout();
             this.groupBox4.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -211,20 +211,20 @@ namespace PrepareHostedRoster
             this.label2.TabIndex = 24;
             this.label2.Text = "Daily At:";
             // 
-            // dateTimePicker1
+            // dtpScheduleTime
             // 
-            this.dateTimePicker1.CustomFormat = "h:mm tt";
-            this.dateTimePicker1.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
-            this.dateTimePicker1.Location = new System.Drawing.Point(18, 45);
-            this.dateTimePicker1.Name = "dateTimePicker1";
-            this.dateTimePicker1.ShowUpDown = true;
-            this.dateTimePicker1.Size = new System.Drawing.Size(212, 21);
-            this.dateTimePicker1.TabIndex = 6;
+            this.dtpScheduleTime.CustomFormat = "h:mm tt";
+            this.dtpScheduleTime.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+            this.dtpScheduleTime.Location = new System.Drawing.Point(18, 45);
+            this.dtpScheduleTime.Name = "dtpScheduleTime";
+            this.dtpScheduleTime.ShowUpDown = true;
+            this.dtpScheduleTime.Size = new System.Drawing.Size(212, 21);
+            this.dtpScheduleTime.TabIndex = 6;
             // 
             // groupBox1
             // 
             this.groupBox1.Controls.Add(this.label4);
-            this.groupBox1.Controls.Add(this.linkLabel1);
+            this.groupBox1.Controls.Add(this.lnkProxySettings);
             this.groupBox1.Controls.Add(this.chkVerboseOutput);
             this.groupBox1.Controls.Add(this.lblUsername);
             this.groupBox1.Controls.Add(this.lblPassword);
@@ -249,17 +249,17 @@ namespace PrepareHostedRoster
             this.label4.Text = "To Enable Proxy Settings:";
             this.label4.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
             // 
-            // linkLabel1
+            // lnkProxySettings
             // 
-            this.linkLabel1.AutoSize = true;
-            this.linkLabel1.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.linkLabel1.Location = new System.Drawing.Point(381, 167);
-            this.linkLabel1.Name = "linkLabel1";
-            this.linkLabel1.Size = new System.Drawing.Size(53, 13);
-            this.linkLabel1.TabIndex = 4;
-            this.linkLabel1.TabStop = true;
-            this.linkLabel1.Text = "Click here";
-            this.linkLabel1.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+            this.lnkProxySettings.AutoSize = true;
+            this.lnkProxySettings.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lnkProxySettings.Location = new System.Drawing.Point(381, 167);
+            this.lnkProxySettings.Name = "lnkProxySettings";
+            this.lnkProxySettings.Size = new System.Drawing.Size(53, 13);
+            this.lnkProxySettings.TabIndex = 4;
+            this.lnkProxySettings.TabStop = true;
+            this.lnkProxySettings.Text = "Click here";
+            this.lnkProxySettings.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkProxySettings_LinkClicked);
             // 
             // chkVerboseOutput
             // 
@@ -274,7 +274,7 @@ namespace PrepareHostedRoster
             // 
             // groupBox2
             // 
-            this.groupBox2.Controls.Add(this.dateTimePicker1);
+            this.groupBox2.Controls.Add(this.dtpScheduleTime);
             this.groupBox2.Controls.Add(this.label2);
             this.groupBox2.Location = new System.Drawing.Point(18, 18);
             this.groupBox2.Name = "groupBox2";
@@ -337,7 +337,7 @@ namespace PrepareHostedRoster
             this.cbxSIS.Name = "cbxSIS";
             this.cbxSIS.Size = new System.Drawing.Size(240, 21);
             this.cbxSIS.TabIndex = 11;
-            this.cbxSIS.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
+            this.cbxSIS.SelectedIndexChanged += new System.EventHandler(this.cbxSIS_SelectedIndexChanged);
             // 
             // btnBrowse
             // 
@@ -391,7 +391,7 @@ namespace PrepareHostedRoster
             this.tabControl.Controls.Add(this.tabPage2);
             this.tabControl.Controls.Add(this.tabPage3);
             this.tabControl.Controls.Add(this.tabPage1);
-            this.tabControl.Controls.Add(this.tabPage4);
+            this.tabControl.Controls.Add(this.tabUserImport);
             this.tabControl.Location = new System.Drawing.Point(12, 12);
             this.tabControl.Name = "tabControl";
             this.tabControl.SelectedIndex = 0;
@@ -403,7 +403,7 @@ namespace PrepareHostedRoster
             this.tabPage2.Controls.Add(this.btnOpenConfig);
             this.tabPage2.Controls.Add(this.btnTestConnection);
             this.tabPage2.Controls.Add(this.btnSendFiles);
-            this.tabPage2.Controls.Add(this.button1);
+            this.tabPage2.Controls.Add(this.btnSaveServer);
             this.tabPage2.Controls.Add(this.lblVersionNumber);
             this.tabPage2.Controls.Add(this.groupBox1);
             this.tabPage2.Controls.Add(this.btnStart);
@@ -445,16 +445,16 @@ namespace PrepareHostedRoster
             this.btnSendFiles.UseVisualStyleBackColor = true;
             this.btnSendFiles.Click += new System.EventHandler(this.btnSendFiles_Click);
             // 
-            // button1
+            // btnSaveServer
             // 
-            this.button1.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.button1.Location = new System.Drawing.Point(254, 258);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(104, 23);
-            this.button1.TabIndex = 6;
-            this.button1.Text = "Save";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnSaveServer.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnSaveServer.Location = new System.Drawing.Point(254, 258);
+            this.btnSaveServer.Name = "btnSaveServer";
+            this.btnSaveServer.Size = new System.Drawing.Size(104, 23);
+            this.btnSaveServer.TabIndex = 6;
+            this.btnSaveServer.Text = "Save";
+            this.btnSaveServer.UseVisualStyleBackColor = true;
+            this.btnSaveServer.Click += new System.EventHandler(this.btnSaveServer_Click);
             // 
             // lblVersionNumber
             // 
@@ -488,29 +488,29 @@ namespace PrepareHostedRoster
             this.tabPage1.Text = "SIS Settings";
             this.tabPage1.UseVisualStyleBackColor = true;
             // 
-            // tabPage4
+            // tabUserImport
             // 
-            this.tabPage4.Controls.Add(this.linkLabel3);
-            this.tabPage4.Controls.Add(this.btnSaveUserFile);
-            this.tabPage4.Controls.Add(this.groupBox4);
-            this.tabPage4.Location = new System.Drawing.Point(4, 22);
-            this.tabPage4.Name = "tabPage4";
-            this.tabPage4.Padding = new System.Windows.Forms.Padding(3);
-            this.tabPage4.Size = new System.Drawing.Size(487, 295);
-            this.tabPage4.TabIndex = 3;
-            this.tabPage4.Text = "User Import";
-            this.tabPage4.UseVisualStyleBackColor = true;
+            this.tabUserImport.Controls.Add(this.lnkDownloadTemplate);
+            this.tabUserImport.Controls.Add(this.btnSaveUserFile);
+            this.tabUserImport.Controls.Add(this.groupBox4);
+            this.tabUserImport.Location = new System.Drawing.Point(4, 22);
+            this.tabUserImport.Name = "tabUserImport";
+            this.tabUserImport.Padding = new System.Windows.Forms.Padding(3);
+            this.tabUserImport.Size = new System.Drawing.Size(487, 295);
+            this.tabUserImport.TabIndex = 3;
+            this.tabUserImport.Text = "User Import";
+            this.tabUserImport.UseVisualStyleBackColor = true;
             // 
-            // linkLabel3
+            // lnkDownloadTemplate
             // 
-            this.linkLabel3.AutoSize = true;
-            this.linkLabel3.Location = new System.Drawing.Point(365, 250);
-            this.linkLabel3.Name = "linkLabel3";
-            this.linkLabel3.Size = new System.Drawing.Size(101, 13);
-            this.linkLabel3.TabIndex = 102;
-            this.linkLabel3.TabStop = true;
-            this.linkLabel3.Text = "Download Template";
-            this.linkLabel3.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel3_LinkClicked);
+            this.lnkDownloadTemplate.AutoSize = true;
+            this.lnkDownloadTemplate.Location = new System.Drawing.Point(365, 250);
+            this.lnkDownloadTemplate.Name = "lnkDownloadTemplate";
+            this.lnkDownloadTemplate.Size = new System.Drawing.Size(101, 13);
+            this.lnkDownloadTemplate.TabIndex = 102;
+            this.lnkDownloadTemplate.TabStop = true;
+            this.lnkDownloadTemplate.Text = "Download Template";
+            this.lnkDownloadTemplate.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkDownloadTemplate_LinkClicked);
             // 
             // btnSaveUserFile
             // 
@@ -524,7 +524,7 @@ namespace PrepareHostedRoster
             // 
             // groupBox4
             // 
-            this.groupBox4.Controls.Add(this.linkLabel2);
+            this.groupBox4.Controls.Add(this.lnkClearUserFile);
             this.groupBox4.Controls.Add(this.btnBrowseUserFile);
             this.groupBox4.Controls.Add(this.txtUserFile);
             this.groupBox4.Location = new System.Drawing.Point(18, 18);
@@ -534,16 +534,16 @@ namespace PrepareHostedRoster
             this.groupBox4.TabStop = false;
             this.groupBox4.Text = "Select your User Import file location";
             // 
-            // linkLabel2
+            // lnkClearUserFile
             // 
-            this.linkLabel2.AutoSize = true;
-            this.linkLabel2.Location = new System.Drawing.Point(388, 75);
-            this.linkLabel2.Name = "linkLabel2";
-            this.linkLabel2.Size = new System.Drawing.Size(32, 13);
-            this.linkLabel2.TabIndex = 101;
-            this.linkLabel2.TabStop = true;
-            this.linkLabel2.Text = "Clear";
-            this.linkLabel2.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel2_LinkClicked);
+            this.lnkClearUserFile.AutoSize = true;
+            this.lnkClearUserFile.Location = new System.Drawing.Point(388, 75);
+            this.lnkClearUserFile.Name = "lnkClearUserFile";
+            this.lnkClearUserFile.Size = new System.Drawing.Size(32, 13);
+            this.lnkClearUserFile.TabIndex = 101;
+            this.lnkClearUserFile.TabStop = true;
+            this.lnkClearUserFile.Text = "Clear";
+            this.lnkClearUserFile.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkClearUserFile_LinkClicked);
             // 
             // btnBrowseUserFile
             // 
@@ -592,8 +592,8 @@ namespace PrepareHostedRoster
             this.tabPage2.PerformLayout();
             this.tabPage3.ResumeLayout(false);
             this.tabPage1.ResumeLayout(false);
-            this.tabPage4.ResumeLayout(false);
-            this.tabPage4.PerformLayout();
+            this.tabUserImport.ResumeLayout(false);
+            this.tabUserImport.PerformLayout();
             this.groupBox4.ResumeLayout(false);
             this.groupBox4.PerformLayout();
             this.ResumeLayout(false);

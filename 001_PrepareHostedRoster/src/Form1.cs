@@ -101,7 +101,7 @@ namespace PrepareHostedRoster
             {
                 // The tab is hidden unless EnableUserImport is saved as true. The saved user file
                 // location is still uploaded when set.
-                tabControl.TabPages.Remove(tabPage4);
+                tabControl.TabPages.Remove(tabUserImport);
             }
         }
 
@@ -144,7 +144,7 @@ namespace PrepareHostedRoster
             // Only the time of day of the stored value is kept and added to today. The default
             // "MinValue date 2:00 AM" therefore becomes today at 02:00. The stored text is written
             // with DateTime.ToString in btnSchedule_Click, so both ends use the current culture.
-            dateTimePicker1.Value = DateTime.Today.Add(DateTime.Parse(GetOrgVariable("ScheduleRosterTime", DateTime.MinValue.ToShortDateString() + " 2:00 AM")).TimeOfDay);
+            dtpScheduleTime.Value = DateTime.Today.Add(DateTime.Parse(GetOrgVariable("ScheduleRosterTime", DateTime.MinValue.ToShortDateString() + " 2:00 AM")).TimeOfDay);
             txtUsername.Text = GetOrgVariable("ServerUsername");
             txtPassword.Text = GetOrgVariable("ServerPassword");
             txtServer.Text = GetOrgVariable("ServerName");
@@ -551,7 +551,7 @@ namespace PrepareHostedRoster
             {
                 // Settings are saved before the elevation check. An elevated restart starts a new
                 // process that reads them back through GetSavedSettings.
-                SetServerVariable("ScheduleRosterTime", dateTimePicker1.Value.ToString());
+                SetServerVariable("ScheduleRosterTime", dtpScheduleTime.Value.ToString());
                 SetServerVariable("ServerUsername", txtUsername.Text.Trim());
                 SetServerVariable("ServerPassword", txtPassword.Text.Trim());
                 SetServerVariable("ServerName", txtServer.Text.Trim());
@@ -582,7 +582,7 @@ namespace PrepareHostedRoster
                     // on D+1 at 02:00, then every day after.
                     DailyTrigger dt = new DailyTrigger(1)
                     {
-                        StartBoundary = DateTime.Today.AddDays(1).Add(dateTimePicker1.Value.TimeOfDay),
+                        StartBoundary = DateTime.Today.AddDays(1).Add(dtpScheduleTime.Value.TimeOfDay),
                         DaysInterval = 1
                     };
                     td.Triggers.Add(dt);
@@ -603,8 +603,8 @@ namespace PrepareHostedRoster
                         ExceptionManager.ReportException(exc);
                     }
                     td.Dispose();
-                    MessageBox.Show("Your import is scheduled to run every day at " + dateTimePicker1.Value.ToShortTimeString() + ".", "Import Successfully Scheduled.", MessageBoxButtons.OKCancel, MessageBoxIcon.Information);
-                    LogData("The import was scheduled to run every day at " + dateTimePicker1.Value.ToShortTimeString() + ".");
+                    MessageBox.Show("Your import is scheduled to run every day at " + dtpScheduleTime.Value.ToShortTimeString() + ".", "Import Successfully Scheduled.", MessageBoxButtons.OKCancel, MessageBoxIcon.Information);
+                    LogData("The import was scheduled to run every day at " + dtpScheduleTime.Value.ToShortTimeString() + ".");
                 }
             }
         }
@@ -765,19 +765,19 @@ namespace PrepareHostedRoster
             txtBrowse.Text = folderBrowserDialog1.SelectedPath.ToString();
         }
 
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void cbxSIS_SelectedIndexChanged(object sender, EventArgs e)
         {
             LoadSisSettings();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnSaveServer_Click(object sender, EventArgs e)
         {
             SetServerVariable("ServerUsername", txtUsername.Text.Trim());
             SetServerVariable("ServerPassword", txtPassword.Text.Trim());
             SetServerVariable("ServerName", txtServer.Text.Trim());
         }
 
-        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void lnkProxySettings_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             ProxyForm frm = new ProxyForm();
             frm.ShowDialog(this);
@@ -1031,12 +1031,12 @@ namespace PrepareHostedRoster
         /// <summary>
         /// Only the text box is cleared. The stored location changes only when Save is clicked.
         /// </summary>
-        private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void lnkClearUserFile_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             txtUserFile.Text = string.Empty;
         }
 
-        private void linkLabel3_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void lnkDownloadTemplate_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog();
                 saveFileDialog.Filter = "CSV File|*.csv";

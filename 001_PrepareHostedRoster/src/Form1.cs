@@ -198,9 +198,9 @@ namespace PrepareHostedRoster
                 un = (txtUsername.Text.Length > 0 ? txtUsername.Text.Trim() : GetOrgVariable("ServerUsername"));
                 pwd = (txtPassword.Text.Length > 0 ? txtPassword.Text.Trim() : GetOrgVariable("ServerPassword"));
                 server = (txtServer.Text.Length > 0 ? txtServer.Text.Trim() : GetOrgVariable("ServerName"));
-                SetServerVariable("ServerUsername", txtUsername.Text.Trim());
-                SetServerVariable("ServerPassword", txtPassword.Text.Trim());
-                SetServerVariable("ServerName", txtServer.Text.Trim());
+                SetOrgVariable("ServerUsername", txtUsername.Text.Trim());
+                SetOrgVariable("ServerPassword", txtPassword.Text.Trim());
+                SetOrgVariable("ServerName", txtServer.Text.Trim());
                 if (un.Length != 0 && pwd.Length != 0 && server.Length != 0 && txtUsername.Text.Trim().Length != 0 && txtPassword.Text.Trim().Length != 0 && txtServer.Text.Trim().Length != 0)
                 {
                     LogData("Begin Roster Import Process...");
@@ -551,10 +551,10 @@ namespace PrepareHostedRoster
             {
                 // Settings are saved before the elevation check. An elevated restart starts a new
                 // process that reads them back through GetSavedSettings.
-                SetServerVariable("ScheduleRosterTime", dtpScheduleTime.Value.ToString());
-                SetServerVariable("ServerUsername", txtUsername.Text.Trim());
-                SetServerVariable("ServerPassword", txtPassword.Text.Trim());
-                SetServerVariable("ServerName", txtServer.Text.Trim());
+                SetOrgVariable("ScheduleRosterTime", dtpScheduleTime.Value.ToString());
+                SetOrgVariable("ServerUsername", txtUsername.Text.Trim());
+                SetOrgVariable("ServerPassword", txtPassword.Text.Trim());
+                SetOrgVariable("ServerName", txtServer.Text.Trim());
                 if (!UACHelper.UACHelper.IsElevated)
                 {
                     var result = MessageBox.Show($"Administrator accesss is required to create the scheduled task.\r\n\r\nDo you want to restart as an administrator?", "Error", MessageBoxButtons.YesNo);
@@ -632,7 +632,7 @@ namespace PrepareHostedRoster
         {
             return ConfigurationManager.GetOrganizationVariable(varName);
         }
-        public static void SetServerVariable(string varName, string val)
+        public static void SetOrgVariable(string varName, string val)
         {
             ConfigurationManager.SetOrganizationVariable(varName, val);
         }
@@ -650,7 +650,7 @@ namespace PrepareHostedRoster
 
                 RosterConnectorInfo info = cbxSIS.SelectedItem as RosterConnectorInfo;
 
-                if (GetOrgVariable("ConnectionString").Length == 0) SetServerVariable("ConnectionString", "Data Source=ENTER SERVER NAME; Initial Catalog=ENTER DATABASE NAME; User ID=ENTER USERNAME; Password=ENTER PASSWORD;");
+                if (GetOrgVariable("ConnectionString").Length == 0) SetOrgVariable("ConnectionString", "Data Source=ENTER SERVER NAME; Initial Catalog=ENTER DATABASE NAME; User ID=ENTER USERNAME; Password=ENTER PASSWORD;");
                 // SelectedIndex is -1 when nothing is selected. The blank entry at index 0 has
                 // DatabaseConnection false, so it shows the folder controls.
                 if (cbxSIS.SelectedIndex >= 0)
@@ -744,10 +744,10 @@ namespace PrepareHostedRoster
                 fs.Close();
 
                 //Save the SIS settings to the configuration file
-                SetServerVariable("ConnectionString", txtConnectionString.Text.Trim());
-                SetServerVariable("FolderLocation", txtBrowse.Text);
-                SetServerVariable("Verbose", chkVerbose.Checked.ToString());
-                SetServerVariable("SIS", cbxSIS.SelectedIndex.ToString());
+                SetOrgVariable("ConnectionString", txtConnectionString.Text.Trim());
+                SetOrgVariable("FolderLocation", txtBrowse.Text);
+                SetOrgVariable("Verbose", chkVerbose.Checked.ToString());
+                SetOrgVariable("SIS", cbxSIS.SelectedIndex.ToString());
             }
             else
             {
@@ -772,9 +772,9 @@ namespace PrepareHostedRoster
 
         private void btnSaveServer_Click(object sender, EventArgs e)
         {
-            SetServerVariable("ServerUsername", txtUsername.Text.Trim());
-            SetServerVariable("ServerPassword", txtPassword.Text.Trim());
-            SetServerVariable("ServerName", txtServer.Text.Trim());
+            SetOrgVariable("ServerUsername", txtUsername.Text.Trim());
+            SetOrgVariable("ServerPassword", txtPassword.Text.Trim());
+            SetOrgVariable("ServerName", txtServer.Text.Trim());
         }
 
         private void lnkProxySettings_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -1025,7 +1025,7 @@ namespace PrepareHostedRoster
 
         private void btnSaveUserFile_Click(object sender, EventArgs e)
         {
-            SetServerVariable("UserFileLocation", txtUserFile.Text);
+            SetOrgVariable("UserFileLocation", txtUserFile.Text);
         }
 
         /// <summary>

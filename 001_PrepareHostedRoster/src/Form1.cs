@@ -172,8 +172,7 @@ namespace PrepareHostedRoster
             string enableUserImportValue = GetOrgVariable("EnableUserImport");
             if (!string.IsNullOrEmpty(enableUserImportValue))
             {
-                bool enableUserImportBool = bool.Parse(enableUserImportValue);
-                enableUserImport = enableUserImportBool;
+                enableUserImport = bool.Parse(enableUserImportValue);
                 txtUserFile.Text = GetOrgVariable("UserFileLocation");
             }
         }
@@ -232,7 +231,7 @@ namespace PrepareHostedRoster
                 }
                 ExceptionManager.ReportException(ex);
                 Thread.CurrentThread.Abort();
-                LogData($"Error in ProcessData().  {ex.Message.ToString()}");
+                LogData($"Error in ProcessData().  {ex.Message}");
             }
             LogData("ProcessData() completed.");
         }
@@ -246,8 +245,8 @@ namespace PrepareHostedRoster
         {
             if (oControl.InvokeRequired)
             {
-                SetControlValueCallback x = new SetControlValueCallback(SetControlPropertyValue);
-                oControl.Invoke(x, new object[] { oControl, propName, propValue });
+                SetControlValueCallback callback = new SetControlValueCallback(SetControlPropertyValue);
+                oControl.Invoke(callback, new object[] { oControl, propName, propValue });
             }
             else
             {
@@ -275,16 +274,12 @@ namespace PrepareHostedRoster
         {
             try
             {
-                ProcessStartInfo startInfo = null;
+                ProcessStartInfo startInfo = new ProcessStartInfo(Path.Combine(ConfigurationManager.ApplicationDirectory, "rosterImportLite.exe"))
                 {
-                    startInfo = new ProcessStartInfo(Path.Combine(ConfigurationManager.ApplicationDirectory, "rosterImportLite.exe"))
-                    {
-                        WorkingDirectory = ConfigurationManager.ApplicationDirectory,
-                        UseShellExecute = false,
-                        WindowStyle = ProcessWindowStyle.Minimized
-                    };
-                }
-
+                    WorkingDirectory = ConfigurationManager.ApplicationDirectory,
+                    UseShellExecute = false,
+                    WindowStyle = ProcessWindowStyle.Minimized
+                };
 
                 Process remoteRoster = new Process
                 {
@@ -297,10 +292,10 @@ namespace PrepareHostedRoster
             {
                 if (!silent)
                 {
-                    MessageBox.Show($"We've encountered an unexpected error trying to process your data. Please contact support@roster-vendor.example for assistance.\r\n\r\nSupport Notes: Exception occurred in ExecuteImport() while attempting to start RosterImportLite.exe. Message:\r\n{ex.Message.ToString()}", "EXCEPTION IN ExecuteImport() ", MessageBoxButtons.OKCancel, MessageBoxIcon.Information);
+                    MessageBox.Show($"We've encountered an unexpected error trying to process your data. Please contact support@roster-vendor.example for assistance.\r\n\r\nSupport Notes: Exception occurred in ExecuteImport() while attempting to start RosterImportLite.exe. Message:\r\n{ex.Message}", "EXCEPTION IN ExecuteImport() ", MessageBoxButtons.OKCancel, MessageBoxIcon.Information);
                 }
                 ExceptionManager.ReportException(ex);
-                LogData("Error occurred in ExecuteImport() " + ex.Message.ToString());
+                LogData("Error occurred in ExecuteImport() " + ex.Message);
             }
         }
 
@@ -355,7 +350,7 @@ namespace PrepareHostedRoster
             {
                 if (!File.Exists(usersFileLocation))
                 {
-                    LogData($"Cannot upload users file - A file location was provided, but no file exists at that location.");
+                    LogData("Cannot upload users file - A file location was provided, but no file exists at that location.");
                     return;
                 }
 
@@ -395,7 +390,7 @@ namespace PrepareHostedRoster
                 wc.Proxy = ConfigurationManager.DefaultProxy();
                 // This call blocks until the upload finishes, and the response body is not used.
                 // Only a thrown exception counts as failure.
-                var response = wc.UploadFile(userImportPath, outputPath);
+                wc.UploadFile(userImportPath, outputPath);
             }
             catch (Exception e)
             {
@@ -469,7 +464,7 @@ namespace PrepareHostedRoster
                 {
                     LogData("Do Roster 'Blocking Upload' now.");
                     wc.Proxy = ConfigurationManager.DefaultProxy();
-                    var response = wc.UploadFile(rosterImportPath, outputPath);
+                    wc.UploadFile(rosterImportPath, outputPath);
 
                     // The "Processing Completed" message comes only from here. A successful users
                     // upload shows nothing on its own.
@@ -503,7 +498,7 @@ namespace PrepareHostedRoster
                     ExceptionManager.ReportException(exception);
                 if (!silent)
                 {
-                    MessageBox.Show($"We've encountered an error while attempting to upload your data to our servers. Please contact support@roster-vendor.example for assistance.\r\n\r\nSupport Notes: Exception occurred in UploadToHostedServer() while attempting to UploadFile. Message:\r\n{exception.Message.ToString()}", "There was an error sending your data.", MessageBoxButtons.OKCancel, MessageBoxIcon.Error);
+                    MessageBox.Show($"We've encountered an error while attempting to upload your data to our servers. Please contact support@roster-vendor.example for assistance.\r\n\r\nSupport Notes: Exception occurred in UploadToHostedServer() while attempting to UploadFile. Message:\r\n{exception.Message}", "There was an error sending your data.", MessageBoxButtons.OKCancel, MessageBoxIcon.Error);
                 }
                 else
                 {
@@ -557,7 +552,7 @@ namespace PrepareHostedRoster
                 SetOrgVariable("ServerName", txtServer.Text.Trim());
                 if (!UACHelper.UACHelper.IsElevated)
                 {
-                    var result = MessageBox.Show($"Administrator accesss is required to create the scheduled task.\r\n\r\nDo you want to restart as an administrator?", "Error", MessageBoxButtons.YesNo);
+                    var result = MessageBox.Show("Administrator accesss is required to create the scheduled task.\r\n\r\nDo you want to restart as an administrator?", "Error", MessageBoxButtons.YesNo);
                     if (result == DialogResult.Yes)
                     {
                         // The elevated copy is a separate process. This one exits so the two do
@@ -599,7 +594,7 @@ namespace PrepareHostedRoster
                     }
                     catch (Exception exc)
                     {
-                        MessageBox.Show($"There was an error registering the scheduled task in Windows. Please try again - if you continue to have problems, feel free to contact support@roster-vendor.example for assistance.\r\n\r\nSupport Notes: Exception occurred when clicking Schedule Import. Message:\r\n{exc.Message.ToString()}", "An error occurred scheduling the import.", MessageBoxButtons.OKCancel, MessageBoxIcon.Error);
+                        MessageBox.Show($"There was an error registering the scheduled task in Windows. Please try again - if you continue to have problems, feel free to contact support@roster-vendor.example for assistance.\r\n\r\nSupport Notes: Exception occurred when clicking Schedule Import. Message:\r\n{exc.Message}", "An error occurred scheduling the import.", MessageBoxButtons.OKCancel, MessageBoxIcon.Error);
                         ExceptionManager.ReportException(exc);
                     }
                     td.Dispose();
@@ -762,7 +757,7 @@ namespace PrepareHostedRoster
         private void btnBrowse_Click(object sender, EventArgs e)
         {
             folderBrowserDialog1.ShowDialog();
-            txtBrowse.Text = folderBrowserDialog1.SelectedPath.ToString();
+            txtBrowse.Text = folderBrowserDialog1.SelectedPath;
         }
 
         private void cbxSIS_SelectedIndexChanged(object sender, EventArgs e)
@@ -789,13 +784,10 @@ namespace PrepareHostedRoster
         /// </summary>
         private void btnSendFiles_Click(object sender, EventArgs e)
         {
-            string username = string.Empty;
-            string password = string.Empty;
-            string server = string.Empty;
-            username = (txtUsername.Text.Length > 0 ? txtUsername.Text.Trim() : GetOrgVariable("ServerUsername"));
-            password = (txtPassword.Text.Length > 0 ? txtPassword.Text.Trim() : GetOrgVariable("ServerPassword"));
-            server = (txtServer.Text.Length > 0 ? txtServer.Text.Trim() : GetOrgVariable("ServerName"));
-            LogData($"About to send files manually.");
+            string username = (txtUsername.Text.Length > 0 ? txtUsername.Text.Trim() : GetOrgVariable("ServerUsername"));
+            string password = (txtPassword.Text.Length > 0 ? txtPassword.Text.Trim() : GetOrgVariable("ServerPassword"));
+            string server = (txtServer.Text.Length > 0 ? txtServer.Text.Trim() : GetOrgVariable("ServerName"));
+            LogData("About to send files manually.");
             UploadToHostedServer(username, password, server);
             LogData("Files sent manually with button 'Send Files'.");
         }
@@ -896,7 +888,7 @@ namespace PrepareHostedRoster
             catch (Exception e)
             {
                 Console.WriteLine(e.ToString());
-                LogData($"Exception occured sending email. Error: {e.Message.ToString()}");
+                LogData($"Exception occured sending email. Error: {e.Message}");
                 Thread.CurrentThread.Abort();
             }
         }
@@ -938,7 +930,7 @@ namespace PrepareHostedRoster
             }
             catch (Exception e)
             {
-                LogData($"Exception occured when testing the connection.  Need to check for content filter possibly blocking access to dormevik site '{server}'.  Error: {e.Message.ToString()}");
+                LogData($"Exception occured when testing the connection.  Need to check for content filter possibly blocking access to dormevik site '{server}'.  Error: {e.Message}");
                 if ((un.Length > 0 || pwd.Length > 0) || server.Length > 0) MessageBox.Show("Error in testing the connection!", "Error occurred.", MessageBoxButtons.OKCancel, MessageBoxIcon.Error);
                 return false;
             }
@@ -953,9 +945,9 @@ namespace PrepareHostedRoster
         {
             bool status = false;
             bool showMsg = true;
-            string un = (txtUsername.Text.Length > 0 ? txtUsername.Text.Trim().ToString() : GetOrgVariable("ServerUsername"));
-            string pwd = (txtPassword.Text.Length > 0 ? txtPassword.Text.Trim().ToString() : GetOrgVariable("ServerPassword"));
-            string server = (txtServer.Text.Length > 0 ? txtServer.Text.Trim().ToString() : GetOrgVariable("ServerName"));
+            string un = (txtUsername.Text.Length > 0 ? txtUsername.Text.Trim() : GetOrgVariable("ServerUsername"));
+            string pwd = (txtPassword.Text.Length > 0 ? txtPassword.Text.Trim() : GetOrgVariable("ServerPassword"));
+            string server = (txtServer.Text.Length > 0 ? txtServer.Text.Trim() : GetOrgVariable("ServerName"));
 
             if (un.Length == 0 || pwd.Length == 0 || server.Length == 0)
             {

@@ -5,6 +5,6 @@ namespace RosterArchive
     /// </summary>
     public static class PayloadVersion
     {
-        public static int Version3 = 3;
+        public const int Version3 = 3;
     }
 }

@@ -146,11 +146,11 @@ namespace RosterArchive
             zip.PutNextEntry(entry);
 
             byte[] buffer = new byte[4096];
-            using (var streamReader = File.OpenRead(sourceFile.FullName))
+            using (var sourceStream = File.OpenRead(sourceFile.FullName))
             {
                 // Copying through a fixed 4096-byte buffer keeps memory flat regardless of file
                 // size.
-                StreamUtils.Copy(streamReader, zip, buffer);
+                StreamUtils.Copy(sourceStream, zip, buffer);
             }
             zip.CloseEntry();
         }

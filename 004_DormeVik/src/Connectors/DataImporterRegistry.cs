@@ -14,7 +14,7 @@ namespace DormeVik.Connectors
         /// Keyed by each importer's ConfiguredName. The values are importer instances, not
         /// factories, because Register invokes the factory straight away.
         /// </summary>
-        private readonly Dictionary<string, IDataImporter> _factoriesByConfiguredName = new Dictionary<string, IDataImporter>();
+        private readonly Dictionary<string, IDataImporter> _importersByConfiguredName = new Dictionary<string, IDataImporter>();
 
         public DataImporterRegistry()
         {
@@ -57,11 +57,10 @@ namespace DormeVik.Connectors
         /// </summary>
         public IDataImporter Get(string connectorKey)
         {
-            if (!_factoriesByConfiguredName.ContainsKey(connectorKey))
+            if (!_importersByConfiguredName.ContainsKey(connectorKey))
                 return new SchemaDataImporter(null, true, true);
 
-            var factory = _factoriesByConfiguredName[connectorKey];
-            return factory;
+            return _importersByConfiguredName[connectorKey];
         }
 
         /// <summary>
@@ -71,7 +70,7 @@ namespace DormeVik.Connectors
         private void Register<T>(Func<T> factory) where T : IDataImporter
         {
             var importer = factory();
-            _factoriesByConfiguredName.Add(importer.ConfiguredName, importer);
+            _importersByConfiguredName.Add(importer.ConfiguredName, importer);
         }
     }
 }

@@ -25,17 +25,17 @@ namespace DormeVik.Roster.Import
             if (s.StaffId > 0) return null;
             if (s.SisId == string.Empty) return null; 
 
-            var sphere = new HostedStaff();
+            var hostedStaff = new HostedStaff();
             // The counter increases for each record converted and is not rolled back, so numbers
             // stay unique across all record types.
             s.StaffId = _context.RecordLocation++; // increment our resource permanently
-            sphere.LocalId = s.LocalStaffId;
-            sphere.StateId = s.StateStaffId;
-            sphere.FirstName = s.FirstName;
-            sphere.LastName = s.LastName;
-            sphere.SisId = s.SisId;
-            sphere.ID = s.StaffId;
-            return sphere;
+            hostedStaff.LocalId = s.LocalStaffId;
+            hostedStaff.StateId = s.StateStaffId;
+            hostedStaff.FirstName = s.FirstName;
+            hostedStaff.LastName = s.LastName;
+            hostedStaff.SisId = s.SisId;
+            hostedStaff.ID = s.StaffId;
+            return hostedStaff;
         }
 
         public HostedStudent ToHostedStudent(Student s)
@@ -102,14 +102,14 @@ namespace DormeVik.Roster.Import
             // A term keeps any number it already has; only a term with TermId 0 gets a new one.
             if (t.TermId == 0) t.TermId = _context.RecordLocation++; // increment our resource and set it
              
-            string lci = _context.GetCampusById(c.CampusId).LocalCampusId;
+            string localCampusId = _context.GetCampusById(c.CampusId).LocalCampusId;
             course.StaffId = _context.LookupRosterItem(s.StaffId, "StaffMember").SisId;
             course.CourseTitle = c.CourseTitle;
             course.LocalCourseCode = c.LocalCourseCode;
             course.SectionLocalCode = s.LocalCode;
             course.TermNumber = t.TermNumber;
             course.Period = s.PeriodStart;
-            course.LocalCampusId = lci;
+            course.LocalCampusId = localCampusId;
             course.SchoolYear = c.SchoolYearId.ToString();
             course.CourseType = c.TermType;
 
@@ -120,16 +120,16 @@ namespace DormeVik.Roster.Import
             course.SectionId = s.SectionId;
             course.TermId = t.TermId;
                         
-            // lci is the campus stamp
-            string tci = string.Format("{0}_{1}_{2}", c.LocalCourseCode, lci, c.SchoolYearId).ToUpper();
-            string sci = string.Format("{0}_{1}_{2}_{3}", c.LocalCourseCode, s.LocalCode, lci, c.SchoolYearId).ToUpper();
-            string lispi = string.Format("{0}_{1}_{2}_{3}", c.LocalCourseCode, s.LocalCode, lci, c.SchoolYearId).ToUpper();
+            // localCampusId is the campus stamp
+            string courseSisId = string.Format("{0}_{1}_{2}", c.LocalCourseCode, localCampusId, c.SchoolYearId).ToUpper();
+            string sectionSisId = string.Format("{0}_{1}_{2}_{3}", c.LocalCourseCode, s.LocalCode, localCampusId, c.SchoolYearId).ToUpper();
+            string sectionKey = string.Format("{0}_{1}_{2}_{3}", c.LocalCourseCode, s.LocalCode, localCampusId, c.SchoolYearId).ToUpper();
             // The term number is appended with no separator. Example: section key
             // "ALG1_03_041_2024" and term 2 give "ALG1_03_041_20242".
-            string eci = string.Format("{0}{1}", lispi, t.TermNumber).ToUpper();
-            course.CourseSisId = tci;
-            course.SectionSisId = sci;
-            course.TermSisId = eci;
+            string termSisId = string.Format("{0}{1}", sectionKey, t.TermNumber).ToUpper();
+            course.CourseSisId = courseSisId;
+            course.SectionSisId = sectionSisId;
+            course.TermSisId = termSisId;
             return course;                
         }
 

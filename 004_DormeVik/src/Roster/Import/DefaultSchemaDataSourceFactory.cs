@@ -38,17 +38,17 @@ namespace DormeVik.Roster.Import
             {
                 // Every attribute must match a public property exactly by case; an unknown
                 // attribute name gives a null property and throws.
-                PropertyInfo prtp = ret.GetType().GetProperty(attr.Name);
+                PropertyInfo property = ret.GetType().GetProperty(attr.Name);
                 // Attribute text is converted with the current culture; types that do not
                 // implement IConvertible, such as enums, cause ChangeType to fail.
-                object atod = Convert.ChangeType(attr.Value, prtp.PropertyType);
+                object value = Convert.ChangeType(attr.Value, property.PropertyType);
 
                 if (writeDebugToConsole)
-                    Console.WriteLine(string.Format("{0} --> {1}", prtp.Name, atod));
+                    Console.WriteLine(string.Format("{0} --> {1}", property.Name, value));
 
-                prtp.SetValue(ret, atod, null);
+                property.SetValue(ret, value, null);
 
-                _logData(string.Format("{0} --> {1}", prtp.Name, atod));
+                _logData(string.Format("{0} --> {1}", property.Name, value));
             }//end foreach attribute
             return ret;
         }//end method

@@ -13,8 +13,8 @@ namespace DormeVik.Management
     public class ConfigurationManager
     {
         #region Singleton
-        static internal Hashtable ht = new Hashtable();
-        static private ArrayList fsws = new ArrayList();
+        static internal Hashtable documents = new Hashtable();
+        static private ArrayList watchers = new ArrayList();
         static internal string saveDoc = string.Empty;
         static private string m_debug = string.Empty;
         static private string m_istesting = string.Empty;
@@ -111,10 +111,10 @@ namespace DormeVik.Management
         internal static XmlDocument GetDocument(string path)
         {
             XmlDocument doc = null;
-            lock (ConfigurationManager.ht)
+            lock (ConfigurationManager.documents)
             {
                 string localPath = path.ToLowerInvariant();
-                if (!ConfigurationManager.ht.Contains(localPath))
+                if (!ConfigurationManager.documents.Contains(localPath))
                 {
                     doc = new XmlDocument();
                     int tries = 0;
@@ -177,7 +177,7 @@ namespace DormeVik.Management
                         if (tries != (10 + 2))
                             doc.Load(path);
                     }
-                    ConfigurationManager.ht.Add(path.ToLower(), doc);
+                    ConfigurationManager.documents.Add(path.ToLower(), doc);
 
                     FileInfo f = new FileInfo(path);
                     // One watcher per cached file; a change evicts the entry, so the next
@@ -187,12 +187,12 @@ namespace DormeVik.Management
                     fsw.Changed += new FileSystemEventHandler(fs_Changed);
                     // Watchers are held in a static list so they remain referenced while they
                     // watch.
-                    fsws.Add(fsw);
+                    watchers.Add(fsw);
 
                 }
                 else
                 {
-                    doc = (XmlDocument)(ConfigurationManager.ht[path.ToLower()]);
+                    doc = (XmlDocument)(ConfigurationManager.documents[path.ToLower()]);
                 }
             }
             return doc;
@@ -203,12 +203,12 @@ namespace DormeVik.Management
         /// </summary>
         public static void ClearDocument()
         {
-            lock (ht)
+            lock (documents)
             {
-                ht.Clear();
-                foreach (FileSystemWatcher fsw in fsws)
+                documents.Clear();
+                foreach (FileSystemWatcher fsw in watchers)
                     fsw.Dispose();
-                fsws.Clear();
+                watchers.Clear();
             }
         }
 
@@ -459,13 +459,13 @@ namespace DormeVik.Management
         /// </summary>
         private static void fs_Changed(object sender, FileSystemEventArgs e)
         {
-            lock (ConfigurationManager.ht)
+            lock (ConfigurationManager.documents)
             {
-                if (ConfigurationManager.ht.Contains(e.FullPath.ToLower()))
+                if (ConfigurationManager.documents.Contains(e.FullPath.ToLower()))
                 {
-                    fsws.Remove(sender);
+                    watchers.Remove(sender);
                     ((FileSystemWatcher)sender).EnableRaisingEvents = false;
-                    ConfigurationManager.ht.Remove(e.FullPath.ToLower());
+                    ConfigurationManager.documents.Remove(e.FullPath.ToLower());
                 }
             }
         }

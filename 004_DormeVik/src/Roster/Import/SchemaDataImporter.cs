@@ -974,9 +974,7 @@ namespace DormeVik.Roster.Import
                                 else
                                     impValue = source.GetString(fieldNum).Replace('-'.ToString(), "");
 
-                                int testValue = 0;
-                                int.TryParse(impValue, out testValue);
-                                intValue = testValue;
+                                int.TryParse(impValue, out intValue);
 
                                 if (intValue > int.Parse(checkParts[2]))
                                 {
@@ -1104,9 +1102,9 @@ namespace DormeVik.Roster.Import
                             PropertyInfo dynProp = collType.GetProperty(xe.GetAttribute("Name"), BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                             // The named property must return a CollectionBase, which the Clear and
                             // Add commands then work on.
-                            CollectionBase bobCollection = (CollectionBase)dynProp.GetGetMethod().Invoke(obj, null);
+                            CollectionBase collection = (CollectionBase)dynProp.GetGetMethod().Invoke(obj, null);
                             if (_writeDebugToConsole) Console.WriteLine("               Collection     --> " + xe.GetAttribute("Name"));
-                            ProcessCommands(bobCollection, xe, objMap, source);
+                            ProcessCommands(collection, xe, objMap, source);
                             workingValue = null;
                             break;
                         case "Clear":
@@ -1189,12 +1187,10 @@ namespace DormeVik.Roster.Import
                             break;
 
                         case "SubString":
-                            string temp = string.Empty;
                             // Keeps the text after the first occurrence of Char, e.g. "001|Smith"
                             // with Char="|" gives "Smith"; if Char is absent IndexOf is -1, so the
                             // whole string is kept.
-                            temp = ((string)workingValue).Substring(((string)workingValue).IndexOf(xe.GetAttribute("Char")) + 1);
-                            workingValue = temp;
+                            workingValue = ((string)workingValue).Substring(((string)workingValue).IndexOf(xe.GetAttribute("Char")) + 1);
                             break;
                         case "Replace":
                             workingValue = ((string)workingValue).Replace(xe.GetAttribute("Match"), xe.GetAttribute("Value"));

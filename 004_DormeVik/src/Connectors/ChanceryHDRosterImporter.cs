@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml;
-using System.Linq;
 using DormeVik.Roster.Import;
 using System.Xml.XPath;
 using DormeVik.Utility.ExceptionManagement;

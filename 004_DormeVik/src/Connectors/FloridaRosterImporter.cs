@@ -9,7 +9,6 @@ using DormeVik.Utility ;
 using DormeVik.Utility.ExceptionManagement ;
 using DormeVik.Exceptions;
 
-using DormeVik.Utility ;
 using DormeVik.Model ;
 
 namespace DormeVik.Connectors
@@ -324,25 +323,25 @@ namespace DormeVik.Connectors
 					XmlElement node = (XmlElement) xmlDoc.DocumentElement.SelectSingleNode(el.GetAttribute("Path")) ;
 
 					// get value
-					XmlElement we = (XmlElement) el.ChildNodes[0] ;
+					XmlElement replacement = (XmlElement) el.ChildNodes[0] ;
 					// ImportNode copies the override element into the schema document, because a
 					// node from the config document cannot be inserted into another document
 					// directly. Only the first child of each Override is used, so any further
 					// children are ignored.
-					we = (XmlElement) node.OwnerDocument.ImportNode(we, true) ;
+					replacement = (XmlElement) node.OwnerDocument.ImportNode(replacement, true) ;
 
 					// replace
-					node.ParentNode.ReplaceChild(we, node) ;
+					node.ParentNode.ReplaceChild(replacement, node) ;
 				}
 
 				// create
-				using(DormeVik.Roster.Import.SchemaDataImporter me = new DormeVik.Roster.Import.SchemaDataImporter(null, true, true))
+				using(SchemaDataImporter importer = new SchemaDataImporter(null, true, true))
 				{
 					// prepare
-					me.Prepare(xmlDoc) ;
+					importer.Prepare(xmlDoc) ;
 
 					// execute importer
-					ret = me.Execute(importType) ;
+					ret = importer.Execute(importType) ;
 
 					// On failure the inner importer's error becomes LastError and the method
 					// returns at once. CleanUp is skipped on that path, and the using block still
@@ -350,13 +349,13 @@ namespace DormeVik.Connectors
 					if (ret == false)
 					{
 						// failed
-						m_last = me.LastError ;
+						m_last = importer.LastError ;
 
 						// failed
 						return false ;	
 					}
 					// cleanup
-					me.CleanUp() ;
+					importer.CleanUp() ;
 				}
 
 				// done

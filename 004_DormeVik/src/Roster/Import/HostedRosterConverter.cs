@@ -123,10 +123,9 @@ namespace DormeVik.Roster.Import
             // localCampusId is the campus stamp
             string courseSisId = string.Format("{0}_{1}_{2}", c.LocalCourseCode, localCampusId, c.SchoolYearId).ToUpper();
             string sectionSisId = string.Format("{0}_{1}_{2}_{3}", c.LocalCourseCode, s.LocalCode, localCampusId, c.SchoolYearId).ToUpper();
-            string sectionKey = string.Format("{0}_{1}_{2}_{3}", c.LocalCourseCode, s.LocalCode, localCampusId, c.SchoolYearId).ToUpper();
-            // The term number is appended with no separator. Example: section key
+            // The term number is appended to the section SIS id with no separator. Example:
             // "ALG1_03_041_2024" and term 2 give "ALG1_03_041_20242".
-            string termSisId = string.Format("{0}{1}", sectionKey, t.TermNumber).ToUpper();
+            string termSisId = string.Format("{0}{1}", sectionSisId, t.TermNumber).ToUpper();
             course.CourseSisId = courseSisId;
             course.SectionSisId = sectionSisId;
             course.TermSisId = termSisId;
